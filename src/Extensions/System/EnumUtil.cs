@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+
+namespace Extensions.System
+{
+    public static class EnumUtil
+    {
+        public static void ForEach<T>(Action<T> action) where T : struct, IComparable, IFormattable, IConvertible
+        {
+            var values = Values<T>();
+
+            foreach (var value in values)
+            {
+                action.Invoke(value);
+            }
+        }
+
+
+        /// <summary>
+        /// The constraints cannot require an enum, so the type is checked at run time. Counts
+        /// names, so aliases sharing one value each count.
+        /// </summary>
+        public static int ValueCount<T>() where T : struct, IComparable, IFormattable, IConvertible
+        {
+            if (typeof(T).BaseType != typeof(Enum))
+            {
+                throw new ArgumentException("T must be of type System.Enum");
+            }
+
+            return Enum.GetNames(typeof(T)).Length;
+        }
+
+        public static IEnumerable<T> Values<T>() where T : struct, IComparable, IFormattable, IConvertible
+        {
+            Type enumType = typeof(T);
+            if (enumType.BaseType != typeof(Enum))
+            {
+                throw new ArgumentException("T must be of type System.Enum");
+            }
+
+            Array enumValArray = Enum.GetValues(enumType);
+            var values = new List<T>(enumValArray.Length);
+
+            // Unboxing to int only works for enums whose underlying type is int. Other enums throw
+            // here.
+            foreach (int value in enumValArray)
+            {
+                values.Add((T)Enum.Parse(enumType, value.ToString()));
+            }
+
+            return values;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+
+        /// <summary>
+        /// A double, so fractional reward amounts pass through unchanged.
+        /// </summary>
+        public double Amount { get; set; }
+    }
+}
