@@ -81,7 +81,7 @@ namespace Extensions.AI
 
 		public void Randomize()
 		{
-			System.Random random = new System.Random();
+			global::System.Random random = new global::System.Random();
 			// NextDouble is in [0, 1), so each weight lands in [-1, 1); for example, 0.25 becomes
 			// -0.5.
 			Map(() => ((float)random.NextDouble() * 2) - 1);

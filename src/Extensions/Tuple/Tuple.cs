@@ -64,18 +64,18 @@ namespace Extensions.Tuple
         public static bool operator ==(Tuple<T1, T2> a, Tuple<T1, T2> b)
         {
             // If both are null, or both are same instance, return true.
-            if (System.Object.ReferenceEquals(a, null))
+            if (global::System.Object.ReferenceEquals(a, null))
             {
-                return System.Object.ReferenceEquals(b, null);
+                return global::System.Object.ReferenceEquals(b, null);
             }
-            if (System.Object.ReferenceEquals(b, null)) return false;
+            if (global::System.Object.ReferenceEquals(b, null)) return false;
 
             if (a.item1 == null && b.item1 != null) return false;
             if (a.item2 == null && b.item2 != null) return false;
 
             // Object.Equals is true for two nulls or the same reference, otherwise it calls the
             // first item's Equals. Value-type items are boxed.
-            return System.Object.Equals(a.item1, b.item1) && System.Object.Equals(a.item2, b.item2);
+            return global::System.Object.Equals(a.item1, b.item1) && global::System.Object.Equals(a.item2, b.item2);
         }
 
         public static bool operator !=(Tuple<T1, T2> a, Tuple<T1, T2> b)
@@ -151,17 +151,17 @@ namespace Extensions.Tuple
         public static bool operator ==(Tuple<T1, T2, T3> a, Tuple<T1, T2, T3> b)
         {
             // If both are null, or both are same instance, return true.
-            if (System.Object.ReferenceEquals(a, null))
+            if (global::System.Object.ReferenceEquals(a, null))
             {
-                return System.Object.ReferenceEquals(b, null);
+                return global::System.Object.ReferenceEquals(b, null);
             }
-            if (System.Object.ReferenceEquals(b, null)) return false;
+            if (global::System.Object.ReferenceEquals(b, null)) return false;
 
             if (a.item1 == null && b.item1 != null) return false;
             if (a.item2 == null && b.item2 != null) return false;
             if (a.item3 == null && b.item3 != null) return false;
 
-            return System.Object.Equals(a.item1, b.item1) && System.Object.Equals(a.item2, b.item2) && System.Object.Equals(a.item3, b.item3);
+            return global::System.Object.Equals(a.item1, b.item1) && global::System.Object.Equals(a.item2, b.item2) && global::System.Object.Equals(a.item3, b.item3);
         }
 
         public static bool operator !=(Tuple<T1, T2, T3> a, Tuple<T1, T2, T3> b)
@@ -240,18 +240,18 @@ namespace Extensions.Tuple
         public static bool operator ==(Tuple<T1, T2, T3, T4> a, Tuple<T1, T2, T3, T4> b)
         {
             // If both are null, or both are same instance, return true.
-            if (System.Object.ReferenceEquals(a, null))
+            if (global::System.Object.ReferenceEquals(a, null))
             {
-                return System.Object.ReferenceEquals(b, null);
+                return global::System.Object.ReferenceEquals(b, null);
             }
-            if (System.Object.ReferenceEquals(b, null)) return false;
+            if (global::System.Object.ReferenceEquals(b, null)) return false;
 
             if (a.item1 == null && b.item1 != null) return false;
             if (a.item2 == null && b.item2 != null) return false;
             if (a.item3 == null && b.item3 != null) return false;
             if (a.item4 == null && b.item4 != null) return false;
 
-            return System.Object.Equals(a.item1, b.item1) && System.Object.Equals(a.item2, b.item2) && System.Object.Equals(a.item3, b.item3) && System.Object.Equals(a.item4, b.item4);
+            return global::System.Object.Equals(a.item1, b.item1) && global::System.Object.Equals(a.item2, b.item2) && global::System.Object.Equals(a.item3, b.item3) && global::System.Object.Equals(a.item4, b.item4);
         }
 
         public static bool operator !=(Tuple<T1, T2, T3, T4> a, Tuple<T1, T2, T3, T4> b)

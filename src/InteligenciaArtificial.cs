@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InteligenciaArtificial : MonoBehaviour
+{
+    public static bool isControllableIA;
+    public static int scoreIA;
+}

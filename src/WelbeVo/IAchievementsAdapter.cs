@@ -1,0 +1,6 @@
+namespace WelbeVo
+{
+    public interface IAchievementsAdapter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class triggerAnimacion : MonoBehaviour
+{
+    public bool puedeAnimar;
+}
