@@ -29,7 +29,7 @@ namespace UnityEngine
         private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly List<KeyValuePair<string, AsyncOperation>> pendingLoads = new List<KeyValuePair<string, AsyncOperation>>();
         private static readonly List<Component> pendingAwake = new List<Component>();
-        private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
 
         private static int deferDepth;
         private static bool inFrame;
@@ -310,7 +310,7 @@ namespace UnityEngine
 
         private static MethodInfo FindMessage(Type type, string message, int parameters)
         {
-            var key = new KeyValuePair<Type, string>(type, message + parameters);
+            var key = (type, message, parameters);
             MethodInfo found;
             if (messages.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)

@@ -236,20 +236,20 @@ namespace UnityEngine
         /// <summary>One fixed step of trigger detection: Enter for new overlaps, Stay for kept ones, Exit for ended ones.</summary>
         internal static void Step()
         {
-            Collider[] all = Colliders().ToArray();
+            Shape[] all = Colliders().Select(c => new Shape(c)).ToArray();
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < all.Length; i++)
             {
                 for (int j = i + 1; j < all.Length; j++)
                 {
-                    Collider a = all[i], b = all[j];
-                    if (!a.isTrigger && !b.isTrigger) continue;
-                    if (a.gameObject == b.gameObject) continue;
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra == null && rb == null || ra != null && ra == rb) continue;
-                    var pair = Pair(a, b);
-                    if (ignoredPairs.Contains(pair) || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
-                    if (Overlap(a, b)) now.Add(pair);
+                    Shape a = all[i], b = all[j];
+                    if (!a.collider.isTrigger && !b.collider.isTrigger) continue;
+                    if (a.body == null && b.body == null || a.body != null && a.body == b.body) continue;
+                    if ((a.center - b.center).sqrMagnitude > (a.radius + b.radius) * (a.radius + b.radius)) continue;
+                    if (a.collider.gameObject == b.collider.gameObject) continue;
+                    var pair = Pair(a.collider, b.collider);
+                    if (ignoredPairs.Contains(pair) || GetIgnoreLayerCollision(a.collider.gameObject.layer, b.collider.gameObject.layer)) continue;
+                    if (Overlap(a.collider, b.collider)) now.Add(pair);
                 }
             }
             foreach (var pair in now)
@@ -257,6 +257,25 @@ namespace UnityEngine
             foreach (var pair in touching)
                 if (!now.Contains(pair) && pair.Key.Live && pair.Value.Live) Notify(pair, "OnTriggerExit");
             touching = now;
+        }
+
+        /// <summary>A collider with its attached body and bounding sphere, taken once a step.</summary>
+        private struct Shape
+        {
+            public readonly Collider collider;
+            public readonly Rigidbody body;
+            public readonly Vector3 center;
+            public readonly float radius;
+
+            public Shape(Collider collider)
+            {
+                this.collider = collider;
+                body = collider.attachedRigidbody;
+                var box = collider as BoxCollider;
+                var sphere = collider as SphereCollider;
+                center = box != null ? box.WorldCenter : sphere != null ? sphere.WorldCenter : collider.transform.position;
+                radius = box != null ? box.HalfExtents.magnitude : sphere != null ? sphere.WorldRadius : 0f;
+            }
         }
 
         private static void Notify(KeyValuePair<Collider, Collider> pair, string message)
