@@ -18,6 +18,8 @@ namespace Host
 
             Engine.AddScene("Loader", LoaderScene.Build);
             Engine.AddScene("MainMenu", MainMenuScene.Build);
+            Engine.AddScene("Shop", ShopScene.Build);
+            Engine.AddScene("menu", GarageScene.Build);
         }
     }
 }
