@@ -92,7 +92,7 @@ namespace Host
             Button button = GameObject.Find(name)?.GetComponent<Button>();
             if (button == null) output.WriteLine("no button " + name);
             else if (!button.interactable) output.WriteLine(name + " is not interactable");
-            else button.onClick.Invoke();
+            else Handle(button.onClick.Invoke);
         }
 
         /// <summary>Enters the text in the input field and ends the edit.</summary>
@@ -105,7 +105,14 @@ namespace Host
                 return;
             }
             field.text = text;
-            field.onEndEdit.Invoke(text);
+            Handle(() => field.onEndEdit.Invoke(text));
+        }
+
+        /// <summary>An exception in a UI handler is logged and the game goes on, as Unity's event system does.</summary>
+        private static void Handle(Action handler)
+        {
+            try { handler(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         private void Move(string name, float x, float y, float z)

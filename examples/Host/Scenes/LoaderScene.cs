@@ -10,6 +10,8 @@ namespace Host
     /// </summary>
     public static class LoaderScene
     {
+        public static string NextScene = "MainMenu";
+
         public static void Build()
         {
             GameObject unit = Obj("PriledexUnit");
@@ -43,7 +45,7 @@ namespace Host
             GameObject canvas = UI("Canvas");
             Text stateText = Label("StateText", canvas);
             Obj("Loader").AddComponent<Loader>()
-                .Set("nextSceneName", "MainMenu")
+                .Set("nextSceneName", NextScene)
                 .Set("stateText", stateText);
         }
     }
