@@ -136,6 +136,7 @@ public class BodyTrigger : MonoBehaviour {
             TiempoScript.finishPlayer = true;
             FinishPopup.playerRaceTime = TiempoScript.instance.tiempoCarrera;
             FinishPopupLevel4.playerRaceTime = TiempoScript.instance.tiempoCarrera;
+            MenuFinishScriptNivel4.tiempoJugador = TiempoScript.instance.tiempoCarrera;
 
             //controla para que la moto se detenga al tocar la meta
             Motorcycle_Controller.isControllable = false;

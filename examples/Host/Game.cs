@@ -18,6 +18,7 @@ namespace Host
 
             Engine.AddScene("Loader", LoaderScene.Build);
             Engine.AddScene("MainMenu", MainMenuScene.Build);
+            foreach (string level in ControlNiveles.listaNiveles) Engine.AddScene(level, () => LevelScene.Build(level));
         }
     }
 }

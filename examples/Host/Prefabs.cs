@@ -38,7 +38,7 @@ namespace Host
         }
 
         /// <summary>The pause button and the pause panel with its buttons, each wired to the canvas.</summary>
-        private static GameplayCanvas GameplayCanvas()
+        public static GameplayCanvas GameplayCanvas()
         {
             GameObject canvas = UI("GameplayCanvas");
             GameplayCanvas gameplay = canvas.AddComponent<GameplayCanvas>();
