@@ -20,6 +20,7 @@ namespace Host
             Engine.AddScene("MainMenu", MainMenuScene.Build);
             Engine.AddScene("Shop", ShopScene.Build);
             Engine.AddScene("menu", GarageScene.Build);
+            foreach (string level in ControlNiveles.listaNiveles) Engine.AddScene(level, () => LevelScene.Build(level));
         }
     }
 }
