@@ -62,7 +62,7 @@ public class FinishPopupLevel4 : MonoBehaviour
 		entryForPlayer.PlayerName = NameScript.namePlayer;
 		entryForPlayer.Time = playerRaceTime;
 		entryForPlayer.Points = Motorcycle_Controller.score;
-		entryForPlayer.AcrobaticsCount = playerRaceAcrobaticsCount;
+		entryForPlayer.AcrobaticsCount = FinishPopup.playerRaceAcrobaticsCount;
 		
 		entryForCpu1.PlayerName = "CPU";
 		entryForCpu1.Time = cpu1RaceTime;

@@ -289,6 +289,8 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
     /// </summary>
     private IEnumerator SumaPuntuaciones()
     {
+        // Waits for this frame's LateUpdate, which takes the times of the AI still racing.
+        yield return new WaitForEndOfFrame();
         if ((tiempoJugador - 5 * acrobaciasJugador) > tiempoCPU && (tiempoJugador - 5 * acrobaciasJugador) <= tiempoCPU2)
         {
             LeanTween.scale(tiempoAbajo.GetComponent<RectTransform>(), this.gameObject.GetComponent<RectTransform>().localScale * 0.7f, 1f).setLoopPingPong(1).setEase(LeanTweenType.easeInElastic);
@@ -310,8 +312,8 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             LeanTween.scale(tiempoAbajo.GetComponent<RectTransform>(), this.gameObject.GetComponent<RectTransform>().localScale * 0.7f, 1f).setLoopPingPong(1).setEase(LeanTweenType.easeInElastic);
         }
 
-        // The time is adjusted only after a frame passes, so the first LateUpdate ranks the raw
-        // time and later frames rank the adjusted one.
+        // The time is adjusted only after another frame passes, so the first two LateUpdates rank
+        // the raw time and later frames rank the adjusted one.
         yield return new WaitForEndOfFrame();
         tiempoJugador = tiempoJugador - 5 * acrobaciasJugador;
         yield return new WaitForEndOfFrame();
