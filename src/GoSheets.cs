@@ -64,7 +64,7 @@ public class GoSheets : MonoBehaviour
         while (startIndex < column)
         {
             lastStart = index + 1;
-            index = lines[row].IndexOf("\t", (lastStart + 1));
+            index = lines[row].IndexOf("\t", lastStart);
             if (index == -1)
             {
                 // The last cell runs to the end of the line.

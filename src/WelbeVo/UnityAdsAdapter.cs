@@ -49,6 +49,7 @@ namespace WelbeVo
         {
             // Only the Android game id is passed in; iosGameId is not read here.
             Advertisement.Initialize(androidGameId);
+            isInitialized = true;
         }
 
         public void ShowRewardedVideo(string rewardIdentifier)

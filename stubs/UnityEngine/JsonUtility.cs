@@ -31,8 +31,13 @@ namespace UnityEngine
             object node = new Parser(json).ParseValue(ref i);
             var fields = node as Dictionary<string, object>;
             if (fields == null) throw new ArgumentException("JSON parse error: the top level is not an object.");
-            return Populate(Activator.CreateInstance(type, true), fields);
+            return Populate(New(type), fields);
         }
+
+        /// <summary>As Unity's serializer does, a class with no parameterless constructor is made without running one.</summary>
+        private static object New(Type type)
+            => type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
 
         internal static bool IsSerialized(FieldInfo f)
         {

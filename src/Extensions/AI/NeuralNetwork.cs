@@ -126,7 +126,7 @@ namespace Extensions.AI
 
 			// Calculate gradient, learningRate is our delta for training
 			WeightMatrix gradient = WeightMatrix.Map(output, activationFunction.EvaluateDerivative);
-			gradient.Multiply(outputErrors);
+			gradient.Map((v, i, j) => v * outputErrors.ToArray()[i]);
 			gradient.Multiply(learningRate);
 
 			// Calculate deltas
@@ -147,7 +147,7 @@ namespace Extensions.AI
 
 			// Calculate hidden gradient
 			WeightMatrix hidden_gradient = WeightMatrix.Map(hidden, activationFunction.EvaluateDerivative);
-			hidden_gradient.Multiply(hidden_errors);
+			hidden_gradient.Map((v, i, j) => v * hidden_errors.ToArray()[i]);
 			hidden_gradient.Multiply(learningRate);
 
 			// Calculate input deltas
