@@ -165,6 +165,7 @@ namespace Game.Tests
                 Assert.Equal((url, column, row), (u, c, r));
                 text = t;
             });
+            Assert.Null(text);
             for (int i = 0; text == null && i < 2000; i++)
             {
                 Engine.Frame();

@@ -426,7 +426,9 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator nested)
+                // A custom yield instruction (WaitUntil, WWW...) is polled from the next frame on; any other
+                // enumerator runs as a nested coroutine at once.
+                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
                 {
                     co.stack.Push(nested);
                     continue;
