@@ -45,6 +45,18 @@ namespace Game.Tests
             return Screen.ToString();
         }
 
+        protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+        protected static bool Active(string name) => GameObject.Find(name) != null;
+
+        /// <summary>Boots the game and loads a level; with go, waits for the countdown's GO.</summary>
+        protected void Race(string level, bool go = true)
+        {
+            Boot();
+            SceneManager.LoadScene(level);
+            if (go) Play("wait 5");
+        }
+
         /// <summary>Starts the game at the boot scene and waits for the main menu.</summary>
         protected void Boot()
         {

@@ -14,16 +14,6 @@ namespace Game.Tests
     /// </summary>
     public class HudTests : GameTest
     {
-        /// <summary>Boots the game and loads a level; with go, waits for the countdown's GO.</summary>
-        private void Race(string level, bool go = true)
-        {
-            Boot();
-            SceneManager.LoadScene(level);
-            if (go) Play("wait 5");
-        }
-
-        private static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
         private static string Text(string name) => Find<Text>(name).text;
 
         private static Vector2 Anchor(string name) => Find<RectTransform>(name).anchorMin;

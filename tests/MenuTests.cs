@@ -12,8 +12,6 @@ namespace Game.Tests
     {
         private static MaterialManager Materials => GameManager.Instance.MaterialManager;
 
-        private static bool Active(string name) => GameObject.Find(name) != null;
-
         private static Sprite SpriteOf(string name) => GameObject.Find(name).GetComponent<Image>().sprite;
 
         /// <summary>The texture on the first material of a set's group (MaterialSet keeps its groups private).</summary>

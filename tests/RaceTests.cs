@@ -13,16 +13,6 @@ namespace Game.Tests
     /// </summary>
     public class RaceTests : GameTest
     {
-        /// <summary>Boots the game and loads a level; with go, waits for the countdown's GO.</summary>
-        private void Race(string level, bool go = true)
-        {
-            Boot();
-            SceneManager.LoadScene(level);
-            if (go) Play("wait 5");
-        }
-
-        private static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-
         private static AudioSource[] BodySounds => GameObject.Find("body triggerP").GetComponents<AudioSource>();
 
         /// <summary>Runs the commands and returns the Debug log lines they caused.</summary>
