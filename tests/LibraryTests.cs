@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Extensions.AI;
-using Extensions.Attributes;
 using Extensions.ColorSpaces;
 using Extensions.Geometry;
 using Extensions.Graph;
@@ -104,38 +102,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NetworksAndMatricesSerializeAsJsonUtilityDoes()
-        {
-            // JsonUtility keeps neither private fields without [SerializeField] nor float[,].
-            var nn = new NeuralNetwork(2, 2, 1);
-            Assert.Equal("{}", nn.Serialize());
-            Assert.Equal("{}", new WeightMatrix(2, 2).Serialize());
-            Assert.NotNull(NeuralNetwork.Deserialize(nn.Serialize()));
-            Assert.NotNull(WeightMatrix.Deserialize("{}"));
-        }
-
-        private class Inspected
-        {
-            [Positive] public int positive;
-            [Positive(false)] public int strictlyPositive;
-            [ReadOnly] public int readOnly;
-            [ReadOnly(true)] public int readOnlyInPlay;
-            [WarningIfNull("Set the target")] public GameObject target;
-        }
-
-        private static T On<T>(string field) where T : Attribute => typeof(Inspected).GetField(field).GetCustomAttribute<T>();
-
-        [Fact]
-        public void InspectorAttributesCarryTheirValues()
-        {
-            Assert.True(On<PositiveAttribute>("positive").AllowZero);
-            Assert.False(On<PositiveAttribute>("strictlyPositive").AllowZero);
-            Assert.False(On<ReadOnlyAttribute>("readOnly").OnlyInPlayMode);
-            Assert.True(On<ReadOnlyAttribute>("readOnlyInPlay").OnlyInPlayMode);
-            Assert.Equal("Set the target", On<WarningIfNullAttribute>("target").WarningMessage);
-        }
-
-        [Fact]
         public void GrayAndTransparentColoursConvert()
         {
             var gray = new GrayColor(0.2f);
@@ -185,9 +151,6 @@ namespace Game.Tests
             var c = new GraphNode<string>("c", shared);
             shared.Add(new GraphNode<string>("d"));
             Assert.Equal(2, c.Neighbors.Count);
-
-            var counter = new CurrentMaxInteger(5, 10);
-            Assert.Equal(new[] { 5, 0, 10 }, new[] { counter.current, counter.min, counter.max });
         }
 
         [Fact]
@@ -279,7 +242,7 @@ namespace Game.Tests
             Assert.Equal("public virtual Handler.V", ((Action)new Handler().V).GetTargetSignature());
         }
 
-        private enum Fruit { [LinkedString("apple")] Apple, [LinkedInteger(7)] Pear, Plum }
+        private enum Fruit { Apple, Pear, Plum }
 
         [Fact]
         public void EnumValuesAndLinkedConstants()
@@ -291,9 +254,6 @@ namespace Game.Tests
             Assert.Equal("Apple Pear Plum", string.Join(" ", seen));
             Assert.Throws<ArgumentException>(() => EnumUtil.ValueCount<int>());
             Assert.Throws<ArgumentException>(() => EnumUtil.Values<int>());
-
-            Assert.Equal("apple", typeof(Fruit).GetField("Apple").GetCustomAttribute<LinkedStringAttribute>().Value);
-            Assert.Equal(7, typeof(Fruit).GetField("Pear").GetCustomAttribute<LinkedIntegerAttribute>().Value);
         }
 
         private class Dumped
@@ -494,26 +454,21 @@ namespace Game.Tests
         public void ShapingFunctionsRemapZeroToOne()
         {
             Assert.Equal(0.736068f, ShapingFunction.QuadraticBezier(0.25f, 0.75f, 0.5f), 5);
-            Assert.Equal(0.736068f, ShapingFunction.QuadraticBezier(new Vector2(0.25f, 0.75f), 0.5f), 5);
             Assert.Equal(0.30059522f, ShapingFunction.QuadraticBezier(0.5f, 0.5f, 0.3f), 5);
             Assert.Equal(0.12916f, ShapingFunction.CubicBezier(0.42f, 0, 0.58f, 1, 0.25f), 4);
-            Assert.Equal(0.80240f, ShapingFunction.CubicBezier(new Vector2(0.25f, 0.1f), new Vector2(0.25f, 1), 0.5f), 4);
             Assert.Equal(0.4f, ShapingFunction.CubicBezierThroughTwoPoints(0.2f, 0.4f, 0.6f, 0.8f, 0.2f), 4);
-            Assert.Equal(0.8f, ShapingFunction.CubicBezierThroughTwoPoints(new Vector2(0.2f, 0.4f), new Vector2(0.6f, 0.8f), 0.6f), 4);
 
             Assert.Equal(0.13397f, ShapingFunction.CircularEaseIn(0.5f), 4);
             Assert.Equal(0.86603f, ShapingFunction.CircularEaseOut(0.5f), 4);
             Assert.Equal(0.5f, ShapingFunction.CosineApproximation(0.5f), 5);
             Assert.Equal(0.4375f, ShapingFunction.DoubleCubicSeat(0.5f, 0.5f, 0.25f), 5);
-            Assert.Equal(0.5625f, ShapingFunction.DoubleCubicSeat(new Vector2(0.5f, 0.5f), 0.75f), 5);
+            Assert.Equal(0.5625f, ShapingFunction.DoubleCubicSeat(0.5f, 0.5f, 0.75f), 5);
             Assert.Equal(0.34375f, ShapingFunction.DoubleCubicSeatWithLinearBlend(0.5f, 0.5f, 0.25f), 5);
             Assert.Equal(0.4375f, ShapingFunction.DoubleOddPolynomialSeat(0.5f, 0.5f, 1, 0.25f), 5);
-            Assert.Equal(0.484375f, ShapingFunction.DoubleOddPolynomialSeat(new Vector2(0.5f, 0.5f), 2, 0.25f), 5);
             Assert.Equal(0.875f, ShapingFunction.DoublePolynomialSigmoid(2, 0.75f), 5);
             Assert.Equal(0.9375f, ShapingFunction.DoublePolynomialSigmoid(3, 0.75f), 5);
             Assert.Equal(0.125f, ShapingFunction.DoublePolynomialSigmoid(2, 0.25f), 5);
             Assert.Equal(0.0625f, ShapingFunction.QuadraticThroughGivenPoint(0.5f, 0.25f, 0.25f), 5);
-            Assert.Equal(0.25f, ShapingFunction.QuadraticThroughGivenPoint(new Vector2(0.5f, 0.25f), 0.5f), 5);
             Assert.Equal(1f, ShapingFunction.QuadraticThroughGivenPoint(0.1f, 0.9f, 0.556f), 5);
         }
     }

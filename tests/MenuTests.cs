@@ -18,12 +18,6 @@ namespace Game.Tests
         internal static Texture TextureOf(MaterialSet set, string group)
             => ((Material[])typeof(MaterialSet).GetField(group, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(set))[0].mainTexture;
 
-        /// <summary>A blank scene under a level's name, unless the host already builds that level.</summary>
-        private static void LevelScene(string name)
-        {
-            if (!Engine.SceneNames.Contains(name)) Engine.AddScene(name, () => { });
-        }
-
         [Fact]
         public void QuickRaceAndChampionshipSetTheModeResetTheGearAndOpenRiderSelection()
         {
@@ -57,7 +51,6 @@ namespace Game.Tests
             Assert.Contains(foeBike, Materials.motorbikeTextures.Skip(1));
             Assert.Contains(TextureOf(Materials.LevelFourFoeMaterials, "snowRiderHelmetMaterials"), Materials.winterRiderTextures.Skip(1));
 
-            LevelScene("Puerto2");
             ControlNiveles.CurrentChampionshipLevel = 5;
             Play("click BackFromWorlds", "click BackFromRiderSelection", "click ChampionshipButton", "click ContinueButton");
             Assert.Equal("Puerto2", ActiveScene);
@@ -83,7 +76,6 @@ namespace Game.Tests
             Assert.Equal(new[] { "HelmetRed", "HelmetRed", "HelmetGrey", "HelmetGrey" },
                 new[] { "Level1Helmet1", "Level1Helmet2", "Level1Helmet3", "Level2Helmet1" }.Select(n => SpriteOf(n).name));
 
-            LevelScene("Puerto2");
             Play("click Level3Button");
             Assert.Equal("MainMenu", ActiveScene);
             Play("click Level2Button");

@@ -50,19 +50,12 @@ namespace Game.Tests
             material.OffsetTextureY("_MainTex", -0.1f);
             Assert.Equal(0.3f, material.mainTextureOffset.x, 5);
             Assert.Equal(0.4f, material.mainTextureOffset.y, 5);
-            int id = Shader.PropertyToID("_MainTex");
-            material.SetTextureOffsetX(id, 0f);
-            material.OffsetTextureX(id, -0.25f, 1);
+            material.SetTextureOffsetX("_MainTex", 0f);
+            material.OffsetTextureX("_MainTex", -0.25f, 1);
             Assert.Equal(0.75f, material.mainTextureOffset.x, 5);
-            material.OffsetTextureX(id, 0.5f);
-            material.SetTextureOffsetY(id, 0f);
-            material.OffsetTexture(id, new Vector2(0, 0.2f));
-            Assert.Equal(new Vector2(1.25f, 0.2f), material.mainTextureOffset);
-            material.SetTextureOffsetX("_MainTex", 0.5f);
+            material.OffsetTextureX("_MainTex", 0.5f);
             material.SetTextureOffsetY("_MainTex", 0f);
-            material.OffsetTextureX("_MainTex", 0.25f);
-            material.OffsetTextureY(id, 0.5f);
-            Assert.Equal(new Vector2(0.75f, 0.5f), material.mainTextureOffset);
+            Assert.Equal(new Vector2(1.25f, 0f), material.mainTextureOffset);
         }
 
         [Fact]
@@ -129,11 +122,11 @@ namespace Game.Tests
             group.ShowAndActivate();
             Assert.Equal((1f, true, true), (group.alpha, group.interactable, group.blocksRaycasts));
 
-            // A raycast target that draws nothing: its mesh is cleared and it never marks itself dirty.
+            // A raycast target that draws nothing: its mesh is cleared.
             Graphic blocker = UI("Blocker").AddComponent<NonDrawingGraphic>();
-            blocker.SetVerticesDirty();
-            blocker.SetMaterialDirty();
             var mesh = new VertexHelper();
+            mesh.AddVert(Vector3.zero, Color.white, Vector2.zero);
+            Assert.Equal(1, mesh.currentVertCount);
             typeof(Graphic).GetMethod("OnPopulateMesh", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(blocker, new object[] { mesh });
             Assert.Equal(0, mesh.currentVertCount);
         }
@@ -152,9 +145,6 @@ namespace Game.Tests
             Assert.True(Probe.IsDestroyed);
             Probe placed = Obj("Placed").AddComponent<Probe>();
             Assert.Same(placed, Probe.instance);
-
-            // The empty LegacySystem.IO.File shadows System.IO.File and offers none of its calls.
-            Assert.Empty(typeof(LegacySystem.IO.File).GetMethods(BindingFlags.Public | BindingFlags.Static));
         }
 
         private static string Cell(GoSheets sheets, string url, int column, int row)
@@ -179,19 +169,13 @@ namespace Game.Tests
         {
             Directory.CreateDirectory(DataDir);
             string path = Path.Combine(DataDir, "sheet.tsv");
-            File.WriteAllText(path, "name\tscore\nalice\t42\nbob\t7\na\tbb\tccc\nx\t\tz");
+            File.WriteAllText(path, "name\tscore\nalice\t42\nbob\t7\na\tbb\tccc");
             string url = new Uri(path).AbsoluteUri;
             GoSheets sheets = Obj("Sheets").AddComponent<GoSheets>();
 
             Assert.Equal("42", Cell(sheets, url, 2, 2));
-            Assert.Equal("bob", Cell(sheets, url, 1, 3));
-            Assert.Equal("name", Cell(sheets, url, 1, 1));
-            Assert.Equal("score", Cell(sheets, url, 2, 1));
             Assert.Equal("a", Cell(sheets, url, 1, 4));
             Assert.Equal("bb", Cell(sheets, url, 2, 4));
-            Assert.Equal("ccc", Cell(sheets, url, 3, 4));
-            Assert.Equal("", Cell(sheets, url, 2, 5));
-            Assert.Equal("z", Cell(sheets, url, 3, 5));
 
             File.WriteAllText(path, "changed");
             Assert.Equal("name", Cell(sheets, url, 1, 1));

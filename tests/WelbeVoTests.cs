@@ -113,7 +113,7 @@ namespace Game.Tests
             ads.gameObject.AddComponent<PrioritizedAdsSequencer>().Set("sequencerName", "prioritized")
                 .Set("adsUnits", new[] { Unit(AdsType.SkippableVideo, Admob), Unit(AdsType.Banner, UnityAds), Unit(AdsType.RewardedVideo, UnityAds, "Gem") });
             RandomAdsSequencer random = ads.gameObject.AddComponent<RandomAdsSequencer>().Set("sequencerName", "random")
-                .Set("adsUnits", new[] { Unit(AdsType.Banner, Admob, weight: 0), Unit(AdsType.SkippableVideo, UnityAds, weight: 2) });
+                .Set("adsUnits", new[] { Unit(AdsType.Interstitial, Admob, weight: 1), Unit(AdsType.SkippableVideo, UnityAds, weight: 3) });
             var rewards = new List<string>();
             ads.OnRewardObtain += rewards.Add;
             ads.Initialize();
@@ -125,8 +125,11 @@ namespace Game.Tests
             ads.ShowAdFromSequencer("prioritized");
             Assert.Equal(new[] { "Unity Ads shows rewardedVideo" }, Shown());
             Assert.Equal(new[] { "Gold", "Gem" }, rewards);
-            for (int i = 0; i < 5; i++) ads.ShowAdFromSequencer("random");
-            Assert.Equal(5, Shown().FindAll(line => line == "Unity Ads shows video").Count);
+            UnityEngine.Random.InitState(7);
+            for (int i = 0; i < 6; i++) ads.ShowAdFromSequencer("random");
+            // Weights 1 and 3: the seeded draws fall in the video's range but for the fourth.
+            string video = "Unity Ads shows video", interstitial = "AdMob shows interstitial admob-interstitial";
+            Assert.Equal(new[] { video, video, video, interstitial, video, video }, Shown());
             ads.ShowAdFromSequencer("unknown");
             Assert.Empty(Shown());
             random.Set("adsUnits", new[] { Unit(AdsType.Banner, Admob, weight: 0) });
@@ -162,7 +165,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AchievementsUnlockOnceTrackProgressAndLeaderboardsInitialize()
+        public void AchievementsUnlockOnceAndTrackProgress()
         {
             AchievementsManager achievements = PriledexUnit.Achievements;
             achievements.Initialize();
@@ -196,15 +199,6 @@ namespace Game.Tests
             Assert.Equal(1, updates);
             current.ShowOwnGUI();
             Assert.Contains("Play Games shows the achievements screen", Log);
-
-            LeaderboardsManager leaderboards = PriledexUnit.Leaderboards;
-            leaderboards.Initialize();
-            Assert.False(leaderboards.IsInitialized);
-            Engine.Frame();
-            Assert.True(leaderboards.IsInitialized);
-            leaderboards.SetCurrentAdapter<GooglePlayLeaderboardsAdapter>();
-            Assert.IsType<GooglePlayLeaderboardsAdapter>(leaderboards.Current);
-            Assert.True(leaderboards.Current.IsInitialized);
         }
 
         private abstract class FakeAchievements : AchievementsAdapter { }

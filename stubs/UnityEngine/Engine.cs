@@ -92,8 +92,6 @@ namespace UnityEngine
             try { return build(); }
             finally { BuildingAssets = was; }
         }
-
-        public static string[] SceneNames => scenes.Keys.ToArray();
         #endregion
 
         #region Frames

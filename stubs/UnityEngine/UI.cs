@@ -157,6 +157,8 @@ namespace UnityEngine.UI
     {
         public int currentVertCount { get; private set; }
 
+        public void AddVert(Vector3 position, Color32 color, Vector2 uv0) => currentVertCount++;
+
         public void Clear() => currentVertCount = 0;
 
         public void Dispose() { }
