@@ -116,7 +116,7 @@ namespace Game.Tests
         public void HelmetCountsOnceAndNotAfterACrash()
         {
             Race("Forest1");
-            GameObject[] cascos = Object.FindObjectsOfType<SphereCollider>().Where(c => c.CompareTag("casco")).Select(c => c.gameObject).ToArray();
+            GameObject[] cascos = Object.FindObjectsOfType<SphereCollider>().Where(c => c.tag == "casco").Select(c => c.gameObject).ToArray();
             string log = Logged("move Motorcycle 20 1 0", "wait 0.1", "move Motorcycle 15 1 0", "wait 0.1", "move Motorcycle 20 1 0", "wait 0.1");
             Assert.Equal(1, Count(log, "casco: "));
             Assert.Contains("casco: 1", log);

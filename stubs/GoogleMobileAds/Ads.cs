@@ -23,12 +23,8 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        private AdSize(string name) { Name = name; }
-
-        public string Name { get; }
-
-        public static AdSize Banner { get; } = new AdSize("Banner");
-        public static AdSize SmartBanner { get; } = new AdSize("SmartBanner");
+        public static AdSize Banner { get; } = new AdSize();
+        public static AdSize SmartBanner { get; } = new AdSize();
     }
 
     public class CustomNativeTemplateAd { }

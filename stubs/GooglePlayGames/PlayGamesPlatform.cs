@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plug-in (a sign-in and achievements service, not rebuilt): sign-in always
-// succeeds, achievements and each leaderboard's best score are kept in memory, saved games keep their bytes in
+// succeeds, achievements are kept in memory, scores are logged, saved games keep their bytes in
 // memory, and the platform's own screens are logged instead of shown.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,6 @@ namespace GooglePlayGames
 
         private readonly LocalUser user = new LocalUser();
         private readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
-        private readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
         private readonly SavedGameClient savedGames = new SavedGameClient();
 
         static PlayGamesPlatform()
@@ -49,13 +48,13 @@ namespace GooglePlayGames
         /// <summary>An incremental achievement, as the game's console page would set it up.</summary>
         public void DefineAchievement(string achId, int totalSteps)
         {
-            achievements[achId] = new Achievement { Id = achId, IsIncremental = true, TotalSteps = totalSteps };
+            achievements[achId] = new Achievement { IsIncremental = true, TotalSteps = totalSteps };
         }
 
         public void UnlockAchievement(string achievementID, Action<bool> callback)
         {
             Achievement achievement = GetAchievement(achievementID);
-            if (achievement == null) achievements[achievementID] = achievement = new Achievement { Id = achievementID };
+            if (achievement == null) achievements[achievementID] = achievement = new Achievement();
             achievement.IsUnlocked = true;
             achievement.CurrentSteps = achievement.TotalSteps;
             Debug.Log("Play Games unlocks achievement " + achievementID);
@@ -77,17 +76,8 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            long best;
-            if (!bestScores.TryGetValue(board, out best) || score > best) bestScores[board] = score;
             Debug.Log("Play Games reports score " + score + " to " + board);
             callback?.Invoke(true);
-        }
-
-        /// <summary>The best score reported to the leaderboard, or null when none was.</summary>
-        public long? GetBestScore(string board)
-        {
-            long best;
-            return bestScores.TryGetValue(board, out best) ? best : (long?)null;
         }
 
         public void ShowAchievementsUI() => Debug.Log("Play Games shows the achievements screen");
@@ -111,7 +101,6 @@ namespace GooglePlayGames.BasicApi
 {
     public class Achievement
     {
-        public string Id { get; set; }
         public bool IsIncremental { get; set; }
         public bool IsUnlocked { get; set; }
         public int CurrentSteps { get; set; }

@@ -17,11 +17,9 @@ namespace UnityEngine
     {
         public static float time => (float)(Engine.InFixedStep ? Engine.FixedTime : Engine.GameTime);
         public static float deltaTime => Engine.InFixedStep ? fixedDeltaTime : Engine.DeltaTime;
-        public static float unscaledDeltaTime => Engine.FrameCount > 0 ? Engine.FrameTime : 0f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup => (float)Engine.RealTime;
-        public static int frameCount => Engine.FrameCount;
     }
 
     public enum KeyCode
@@ -171,7 +169,6 @@ namespace UnityEngine
                             if (parts.Length != 3) continue;
                             string key = Unescape(parts[1]), raw = Unescape(parts[2]);
                             if (parts[0] == "i") values[key] = int.Parse(raw, CultureInfo.InvariantCulture);
-                            else if (parts[0] == "f") values[key] = float.Parse(raw, CultureInfo.InvariantCulture);
                             else values[key] = raw;
                         }
                     }
@@ -181,19 +178,11 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? string.Empty);
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {
@@ -205,9 +194,8 @@ namespace UnityEngine
         {
             var lines = Values.Select(pair =>
             {
-                string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
+                string kind = pair.Value is int ? "i" : "s";
                 string raw = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                if (pair.Value is float f) raw = f.ToString("R", CultureInfo.InvariantCulture);
                 return kind + "\t" + Escape(pair.Key) + "\t" + Escape(raw);
             });
             File.WriteAllLines(FilePath, lines.ToArray(), new UTF8Encoding(false));
@@ -285,17 +273,15 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 
     /// <summary>Reads a file:// URL or an http server's answer on a worker thread.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private readonly Task<string> request;
 
         public WWW(string url)
         {
-            this.url = url;
             request = Task.Run(() =>
             {
                 var uri = new Uri(url);
@@ -304,13 +290,8 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; }
-        public bool isDone => request.IsCompleted;
         public override bool keepWaiting => !request.IsCompleted;
         public string text => request.Status == TaskStatus.RanToCompletion ? request.Result : string.Empty;
-        public string error => request.IsFaulted ? request.Exception.InnerException.Message : null;
-
-        public void Dispose() { }
     }
     #endregion
 

@@ -392,11 +392,6 @@ namespace UnityEngine
                 if (co.owner == owner && co.root == routine) co.done = true;
         }
 
-        internal static void StopCoroutine(Coroutine co)
-        {
-            if (co != null) co.done = true;
-        }
-
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines)

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     public class Rigidbody : Component
     {
@@ -34,21 +34,6 @@ namespace UnityEngine
             set { transform.rotation = value; }
         }
 
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (kinematic) return;
-            velocity += Change(force, mode);
-            isSleeping = false;
-        }
-
         public void AddTorque(Vector3 torque) => AddTorque(torque, ForceMode.Force);
 
         public void AddTorque(Vector3 torque, ForceMode mode)
@@ -60,15 +45,7 @@ namespace UnityEngine
 
         /// <summary>The change of velocity a push gives; inertia is taken as the mass.</summary>
         private Vector3 Change(Vector3 push, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: return push * (Time.fixedDeltaTime / mass);
-                case ForceMode.Acceleration: return push * Time.fixedDeltaTime;
-                case ForceMode.Impulse: return push / mass;
-                default: return push;
-            }
-        }
+            => mode == ForceMode.Impulse ? push / mass : push * (Time.fixedDeltaTime / mass);
 
         public void Sleep()
         {
@@ -100,10 +77,9 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        internal Vector3 WorldCenter => transform.TransformPoint(center);
+        internal Vector3 WorldCenter => transform.position;
         internal Vector3 HalfExtents
         {
             get
@@ -148,10 +124,9 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
-        internal Vector3 WorldCenter => transform.TransformPoint(center);
+        internal Vector3 WorldCenter => transform.position;
         internal float WorldRadius
         {
             get
@@ -176,15 +151,11 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public struct LayerMask
     {
         public static int NameToLayer(string layerName) => Array.IndexOf(Engine.Layers, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Engine.Layers[layer] ?? string.Empty : string.Empty;
     }
 
     public class Physics
@@ -221,7 +192,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= best)
                 {
                     best = t.Value;
-                    hitInfo = new RaycastHit { collider = c, distance = t.Value, point = origin + dir * t.Value };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;

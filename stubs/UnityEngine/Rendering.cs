@@ -16,32 +16,16 @@ namespace UnityEngine
             get { return enabledState; }
             set { enabledState = value; }
         }
-
-        public Material material { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
 
     public class SkinnedMeshRenderer : Renderer { }
 
-    public class Shader : Object
-    {
-        private static readonly List<string> properties = new List<string>();
-
-        public static int PropertyToID(string name)
-        {
-            int id = properties.IndexOf(name);
-            if (id >= 0) return id;
-            properties.Add(name);
-            return properties.Count - 1;
-        }
-
-        internal static string IDToProperty(int id) => properties[id];
-    }
-
     public class Material : Object
     {
-        private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        /// <summary>Offsets by property name or by id; no id is tied to a name, as nothing here asks Shader for one.</summary>
+        private readonly Dictionary<object, Vector2> offsets = new Dictionary<object, Vector2>();
 
         public Material(string name) { this.name = name; }
 
@@ -54,10 +38,11 @@ namespace UnityEngine
             set { SetTextureOffset("_MainTex", value); }
         }
 
-        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 offset) ? offset : Vector2.zero;
-        public Vector2 GetTextureOffset(int nameID) => GetTextureOffset(Shader.IDToProperty(nameID));
+        public Vector2 GetTextureOffset(string name) => Offset(name);
+        public Vector2 GetTextureOffset(int nameID) => Offset(nameID);
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
-        public void SetTextureOffset(int nameID, Vector2 value) => SetTextureOffset(Shader.IDToProperty(nameID), value);
+        public void SetTextureOffset(int nameID, Vector2 value) => offsets[nameID] = value;
+        private Vector2 Offset(object key) => offsets.TryGetValue(key, out Vector2 offset) ? offset : Vector2.zero;
     }
 
     public class Texture : Object

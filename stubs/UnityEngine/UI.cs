@@ -16,8 +16,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {
@@ -31,7 +29,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {
@@ -153,14 +150,12 @@ namespace UnityEngine.UI
         public RectTransform content { get; set; }
     }
 
-    public class VertexHelper : IDisposable
+    public class VertexHelper
     {
         public int currentVertCount { get; private set; }
 
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0) => currentVertCount++;
 
         public void Clear() => currentVertCount = 0;
-
-        public void Dispose() { }
     }
 }
