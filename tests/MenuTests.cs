@@ -171,7 +171,8 @@ namespace Game.Tests
             Boot();
             Assert.Contains("VersionText: v. 1.0", Play("show"));
             Play("click WatchVideoButton", "wait 1");
-            Assert.Equal(250f, GameObject.Find("LoadingIcon").transform.eulerAngles.z, 1);
+            // 250 degrees a second, for the frame after the click and one second.
+            Assert.Equal(250f * 61 / 60, GameObject.Find("LoadingIcon").transform.eulerAngles.z, 1);
 
             Play("click BackFromVideo", "click ShopButton");
             Assert.True(Active("Music"));

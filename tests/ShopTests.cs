@@ -125,7 +125,7 @@ namespace Game.Tests
         {
             OpenGarage(100);
             Assert.True(Active("Plus"));
-            Play("click VideoButton", "wait 0.1");
+            Play("click VideoButton");
             Assert.True(Active("VideoPanel") && !Active("SelectionPanel") && !Active("Piloto") && !Active("Moto"));
             Assert.Contains("MoneyText: 200", Play("click WatchButton"));
             Assert.True(Active("SelectionPanel") && !Active("VideoPanel"));

@@ -12,7 +12,8 @@ namespace Host
     /// <summary>
     /// The player's side of the host: clicks, typed text, keys, moves of an object, waits, and a look at the screen.
     /// After each command and each frame it prints the texts that changed on screen, as NAME: text; a text that
-    /// changes on every frame (a running clock) is left to show.
+    /// changes on every frame (a running clock) is left to show. A click or an ended edit is handled inside a frame,
+    /// as Unity's event system does, so one frame runs after it.
     /// </summary>
     public class Commands
     {
@@ -108,11 +109,13 @@ namespace Host
             Handle(() => field.onEndEdit.Invoke(text));
         }
 
-        /// <summary>An exception in a UI handler is logged and the game goes on, as Unity's event system does.</summary>
-        private static void Handle(Action handler)
+        /// <summary>An exception in a UI handler is logged and the game goes on, as Unity's event system does; then the frame runs.</summary>
+        private void Handle(Action handler)
         {
             try { handler(); }
             catch (Exception e) { Debug.LogException(e); }
+            Echo(false);
+            Wait(Engine.FrameTime);
         }
 
         private void Move(string name, float x, float y, float z)

@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -77,7 +78,9 @@ namespace UnityEngine
         public static string identifier { get; internal set; } = string.Empty;
         public static string version { get; internal set; } = string.Empty;
 
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>From the machine's network interfaces: NotReachable when none is up, as on a device without a network.</summary>
+        public static NetworkReachability internetReachability => NetworkInterface.GetIsNetworkAvailable()
+            ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 
         /// <summary>The folder named by GAME_DATA_DIR, else a folder in the user's home.</summary>
         public static string persistentDataPath
