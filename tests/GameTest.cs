@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +49,10 @@ namespace Game.Tests
         protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
         protected static bool Active(string name) => GameObject.Find(name) != null;
+
+        protected static string Text(string name) => Find<Text>(name).text;
+
+        protected static MaterialManager Materials => GameManager.Instance.MaterialManager;
 
         /// <summary>Boots the game and loads a level; with go, waits for the countdown's GO.</summary>
         protected void Race(string level, bool go = true)

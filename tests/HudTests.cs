@@ -14,8 +14,6 @@ namespace Game.Tests
     /// </summary>
     public class HudTests : GameTest
     {
-        private static string Text(string name) => Find<Text>(name).text;
-
         private static Vector2 Anchor(string name) => Find<RectTransform>(name).anchorMin;
 
         /// <summary>Runs frames for that long and returns how far the object's scale strayed from 1.</summary>
@@ -23,11 +21,7 @@ namespace Game.Tests
         {
             Transform t = GameObject.Find(name).transform;
             float most = 0;
-            for (float s = 0; s < seconds; s += Engine.FrameTime)
-            {
-                Engine.Frame();
-                most = Math.Max(most, Math.Abs(t.localScale.x - 1));
-            }
+            Engine.Run(seconds, () => most = Math.Max(most, Math.Abs(t.localScale.x - 1)));
             return most;
         }
 

@@ -10,9 +10,7 @@ namespace Game.Tests
     /// <summary>The main menu's jobs, played through the host's MainMenu scene.</summary>
     public class MenuTests : GameTest
     {
-        private static MaterialManager Materials => GameManager.Instance.MaterialManager;
-
-        private static Sprite SpriteOf(string name) => GameObject.Find(name).GetComponent<Image>().sprite;
+        private static Sprite SpriteOf(string name) => Find<Image>(name).sprite;
 
         /// <summary>The texture on the first material of a set's group (MaterialSet keeps its groups private).</summary>
         internal static Texture TextureOf(MaterialSet set, string group)

@@ -240,7 +240,7 @@ namespace Game.Tests
             Assert.Contains("Play Games reports score 450 to YOUR_LEADERBOARD_ID_FOREST_R4", log);
             Assert.Contains("AdMob shows interstitial", log);
             Assert.Equal(money + 330, Money.CurrentValue);
-            Assert.Equal((money + 330).ToString(), Find<Text>("TextoDinero").text);
+            Assert.Equal((money + 330).ToString(), Text("TextoDinero"));
             Assert.NotNull(GameObject.Find("NextButton"));
             Assert.Null(GameObject.Find("HUD"));
             Play("click NextButton");

@@ -23,8 +23,6 @@ namespace Game.Tests
             Play("wait 5");
         }
 
-        private static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
         private static float Scale(string name) => GameObject.Find(name).transform.localScale.x;
 
         [Fact]

@@ -9,8 +9,6 @@ namespace Game.Tests
     /// <summary>The Shop scene, the older garage scene "menu", and progress kept over a restart.</summary>
     public class ShopTests : GameTest
     {
-        private static MaterialManager Materials => GameManager.Instance.MaterialManager;
-
         /// <summary>Opens the garage scene (nothing in the game loads it but its own home button) with summer chosen.</summary>
         private void OpenGarage(int money)
         {

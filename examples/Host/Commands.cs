@@ -57,15 +57,7 @@ namespace Host
         }
 
         /// <summary>Runs frames for that many seconds of real time (60 a second).</summary>
-        private void Wait(float seconds)
-        {
-            int frames = (int)Math.Ceiling(seconds / Engine.FrameTime - 1e-4);
-            for (int i = 0; i < frames; i++)
-            {
-                Engine.Frame();
-                Echo(true);
-            }
-        }
+        private void Wait(float seconds) => Engine.Run(seconds, () => Echo(true));
 
         /// <summary>Prints each text whose value changed since it was last seen; a new text is only noted.</summary>
         private void Echo(bool afterFrame)

@@ -155,11 +155,15 @@ namespace UnityEngine
             finally { inFrame = false; }
         }
 
-        /// <summary>Runs frames for that many seconds of real time (60 frames a second).</summary>
-        public static void Run(float seconds)
+        /// <summary>Runs frames for that many seconds of real time (60 frames a second), calling afterFrame after each.</summary>
+        public static void Run(float seconds, Action afterFrame = null)
         {
             int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
-            for (int i = 0; i < frames; i++) Frame();
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+                afterFrame?.Invoke();
+            }
         }
 
         private static bool Live(Behaviour b) => !b.destroyed && !b.pendingAwake && b.enabledState && b.gameObject.activeInHierarchy;

@@ -12,8 +12,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        private bool kinematic;
-
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public bool useGravity { get; set; } = true;
@@ -21,12 +19,7 @@ namespace UnityEngine
         public bool freezeRotation { get; set; }
         public float maxAngularVelocity { get; set; } = 7f;
         public bool isSleeping { get; private set; }
-
-        public bool isKinematic
-        {
-            get { return kinematic; }
-            set { kinematic = value; }
-        }
+        public bool isKinematic { get; set; }
 
         public Quaternion rotation
         {
@@ -38,7 +31,7 @@ namespace UnityEngine
 
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
-            if (kinematic || freezeRotation) return;
+            if (isKinematic || freezeRotation) return;
             angularVelocity = Vector3.ClampMagnitude(angularVelocity + Change(torque, mode), maxAngularVelocity);
             isSleeping = false;
         }
@@ -57,19 +50,13 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        private bool enabledState = true;
-
-        public bool enabled
-        {
-            get { return enabledState; }
-            set { enabledState = value; }
-        }
+        public bool enabled { get; set; } = true;
 
         public bool isTrigger { get; set; }
 
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
-        internal bool Live => enabledState && !destroyed && gameObject.activeInHierarchy;
+        internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
 
         /// <summary>The distance along the ray to the shape, or null when missed or the origin is inside it.</summary>
         internal virtual float? Ray(Vector3 origin, Vector3 direction) => null;

@@ -9,13 +9,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private bool enabledState = true;
-
-        public bool enabled
-        {
-            get { return enabledState; }
-            set { enabledState = value; }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MeshRenderer : Renderer { }
