@@ -79,7 +79,8 @@ namespace UnityEngine
         public static string version { get; internal set; } = string.Empty;
 
         /// <summary>From the machine's network interfaces: NotReachable when none is up, as on a device without a network.</summary>
-        public static NetworkReachability internetReachability => NetworkInterface.GetIsNetworkAvailable()
+        public static NetworkReachability internetReachability => NetworkInterface.GetAllNetworkInterfaces().Any(n =>
+            n.NetworkInterfaceType != NetworkInterfaceType.Loopback && n.OperationalStatus == OperationalStatus.Up)
             ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 
         /// <summary>The folder named by GAME_DATA_DIR, else a folder in the user's home.</summary>
