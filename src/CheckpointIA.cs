@@ -41,12 +41,15 @@ public class CheckpointIA : MonoBehaviour
 
     void LateUpdate()
     {
-        // Rebuilt every frame, so at respawn the list holds the local positions from the most
-        // recent frame.
-        listaPosisCheckIA.Clear();
-        for (int i = 0; i < listaComponentesIA.Count; i++)
+        // Rebuilt every frame only while guardarPosi is set; else the list keeps the local
+        // positions taken at Start or at the last checkpoint.
+        if (guardarPosi)
         {
-            listaPosisCheckIA.Add(listaComponentesIA[i].localPosition);
+            listaPosisCheckIA.Clear();
+            for (int i = 0; i < listaComponentesIA.Count; i++)
+            {
+                listaPosisCheckIA.Add(listaComponentesIA[i].localPosition);
+            }
         }
     }
 

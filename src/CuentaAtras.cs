@@ -36,8 +36,8 @@ public class CuentaAtras : MonoBehaviour
         }
         if (tiempo >= 4f && tiempo < 5f)
         {
-            // This block runs on every frame within 4 to 5s, so OnGameStarts may be raised several
-            // times.
+            // This block runs on every frame within 4 to 5s; OnGameStarts is raised only on the
+            // first, while the clock is still shown.
             FinishPopup.cpuRaceAcrobaticsCount = 0;
             FinishPopup.playerRaceAcrobaticsCount = 0;
 
@@ -45,9 +45,12 @@ public class CuentaAtras : MonoBehaviour
             MenuFinishScriptNivel4.acrobaciasCPU2 = 0;
             MenuFinishScriptNivel4.acrobaciasJugador = 0;
 
+            if (reloj.gameObject.activeSelf)
+            {
+                EventManager.CastOnGameStarts();
+            }
             reloj.gameObject.SetActive(false);
             goImage.gameObject.SetActive(true);
-            EventManager.CastOnGameStarts();
         }
         if (tiempo > 5f)
         {

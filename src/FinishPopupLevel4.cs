@@ -54,9 +54,10 @@ public class FinishPopupLevel4 : MonoBehaviour
 		raceResultText.text = playerPlacedFirst ? "You win!" : "You lose!";
 		
 		// Example: player 50, CPU 40, CPU 2 60 puts CPU in entries[0], the player in entries[1]
-		// and CPU 2 in entries[2].
+		// and CPU 2 in entries[2]. Both CPUs still racing share the clock's time; CPU then goes
+		// in entries[1].
 		FinishPopupEntry entryForPlayer = playerPlacedFirst ? entries[0] : (IsValueBetween(playerRaceTime, cpu1RaceTime, cpu2RaceTime) ? entries[1] : entries[2]);
-		FinishPopupEntry entryForCpu1 = cpu1PlacedFirst ? entries[0] : (IsValueBetween(cpu1RaceTime, playerRaceTime, cpu2RaceTime) ? entries[1] : entries[2]);
+		FinishPopupEntry entryForCpu1 = cpu1PlacedFirst ? entries[0] : (IsValueBetween(cpu1RaceTime, playerRaceTime, cpu2RaceTime) || cpu1RaceTime == cpu2RaceTime ? entries[1] : entries[2]);
 		FinishPopupEntry entryForCpu2 = cpu2PlacedFirst ? entries[0] : (IsValueBetween(cpu2RaceTime, playerRaceTime, cpu1RaceTime) ? entries[1] : entries[2]);
 		
 		entryForPlayer.PlayerName = NameScript.namePlayer;

@@ -186,7 +186,7 @@ public class InteligenciaArtificialNivel4 : MonoBehaviour
 		bodyIA.AddTorque(new Vector3(0, 0, Mathf.Abs(0.505f) * groundedWeightFactor * 100 * Time.deltaTime));
 	    }
 
-	    if (bodyIA.rotation.z > 10f && !inAirIA)
+	    if (bodyIA.rotation.eulerAngles.z > 10f && !inAirIA)
 	    {
 		bodyIA.AddTorque(new Vector3(0, 0, Mathf.Abs(0.505f) * groundedWeightFactor * 100 * Time.deltaTime));
 	    }

@@ -47,11 +47,8 @@ public class Motorcycle_Controller : MonoBehaviour
         rearWheel.maxAngularVelocity = speed;
     }
 
-    // OnGameStarts is raised on every frame of the GO second; only the first gives control, so a
-    // bike that has already finished stays stopped.
     void DarControl()
     {
-        EventManager.OnGameStarts -= DarControl;
         isControllable = true;
     }
 

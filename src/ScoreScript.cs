@@ -57,8 +57,9 @@ public class ScoreScript : MonoBehaviour {
             //Detectar cambio de estado
             if (estCar != estCarAntes)
             {
-                // cancelAll stops every LeanTween tween in the scene, not only the score pulses.
-                LeanTween.cancelAll();
+                // The score texts swap places, so their pulses stop and both go back to full size.
+                PararPulso(textScorePrimero);
+                PararPulso(textScoreSegundo);
                 estCarAntes = estCar;
             }
             // Equal distances match neither branch, so the previous order and texts stay on
@@ -74,6 +75,16 @@ public class ScoreScript : MonoBehaviour {
             }
             yield return new WaitForSeconds(0.3f);
         }
+    }
+
+    /// <summary>
+    /// Stops the text's pulse and puts it back to this panel's scale, which each pulse shrinks from
+    /// and returns to; so a new pulse never starts from a partly shrunk scale.
+    /// </summary>
+    void PararPulso(Text texto)
+    {
+        LeanTween.cancel(texto.gameObject);
+        texto.GetComponent<RectTransform>().localScale = gameObject.GetComponent<RectTransform>().localScale;
     }
 
     void PlayerPrimero()
@@ -94,11 +105,13 @@ public class ScoreScript : MonoBehaviour {
         {
             scoreJugadorViejo = Motorcycle_Controller.score;
             // Scales to 0.7 of this panel's scale and back once over one second.
+            PararPulso(textScorePrimero);
             LeanTween.scale(textScorePrimero.GetComponent<RectTransform>(), gameObject.GetComponent<RectTransform>().localScale * 0.7f, 1).setLoopPingPong(1).setEase(LeanTweenType.easeInElastic);
         }
         if(scoreCPUViejo != InteligenciaArtificial.scoreIA)
         {
             scoreCPUViejo = InteligenciaArtificial.scoreIA;
+            PararPulso(textScoreSegundo);
             LeanTween.scale(textScoreSegundo.GetComponent<RectTransform>(), gameObject.GetComponent<RectTransform>().localScale * 0.7f, 1).setLoopPingPong(1).setEase(LeanTweenType.easeInElastic);
         }
     }
@@ -121,11 +134,13 @@ public class ScoreScript : MonoBehaviour {
         if (scoreCPUViejo != InteligenciaArtificial.scoreIA)
         {
             scoreCPUViejo = InteligenciaArtificial.scoreIA;
+            PararPulso(textScorePrimero);
             LeanTween.scale(textScorePrimero.GetComponent<RectTransform>(), gameObject.GetComponent<RectTransform>().localScale * 0.7f, 1).setLoopPingPong(1).setEase(LeanTweenType.easeInElastic);
         }
         if (scoreJugadorViejo != Motorcycle_Controller.score)
         {
             scoreJugadorViejo = Motorcycle_Controller.score;
+            PararPulso(textScoreSegundo);
             LeanTween.scale(textScoreSegundo.GetComponent<RectTransform>(), gameObject.GetComponent<RectTransform>().localScale * 0.7f, 1).setLoopPingPong(1).setEase(LeanTweenType.easeInElastic);
         }
     }

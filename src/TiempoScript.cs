@@ -30,10 +30,8 @@ public class TiempoScript : Singletone<TiempoScript>
         tiempoCarrera = 0;
     }
 
-    // OnGameStarts is raised on every frame of the GO second, so only the first one starts the clock.
     void EmpezarCarrera()
     {
-        EventManager.OnGameStarts -= EmpezarCarrera;
         contando = true;
     }
 

@@ -50,6 +50,22 @@ namespace Game.Tests
             Assert.Equal("150", Text("TextScorePrimero"));
             Assert.Equal("0", Text("TextScoreSegundo"));
             Assert.Equal(0, Pulse("TextScoreSegundo", 0.5f));
+
+            // A score changed again during its pulse pulses anew from full size, and ends there.
+            RectTransform primero = Find<RectTransform>("TextScorePrimero"), imagen = Find<RectTransform>("ImagenPrimero");
+            Motorcycle_Controller.score = 300;
+            Play("wait 1");
+            Motorcycle_Controller.score = 450;
+            Play("wait 3");
+            Assert.Equal(Vector3.one, primero.localScale);
+
+            // The lead changing during a pulse puts the score texts back to full size and leaves other tweens running.
+            Motorcycle_Controller.score = 600;
+            LeanTween.scale(imagen, Vector3.one * 0.5f, 2);
+            Play("wait 1", "move MotoIA 100 1 3", "wait 3");
+            Assert.Equal(NameScript.namePlayer, Text("TextoSegundo"));
+            Assert.Equal(Vector3.one, primero.localScale);
+            Assert.Equal(Vector3.one * 0.5f, imagen.localScale);
             Assert.Empty(Exceptions);
         }
 
@@ -236,23 +252,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AiPartsGoBackToTheirLastPositionsWhenItsFallIsRaised()
+        public void AiPartsGoBackToTheirCheckpointPositionsWhenItsFallIsRaised()
         {
             Race("Forest1");
-            // At twice the speed every frame has a physics step, which comes before the frame's LateUpdate keeps the
-            // parts' positions anew.
+            // At twice the speed every frame has a physics step.
             Time.timeScale = 2;
             Transform wheel = GameObject.Find("front wheelIA").transform;
             Rigidbody body = Find<Rigidbody>("bodyIA");
-            Vector3 last = wheel.localPosition;
+            Vector3 saved = wheel.localPosition;
+            // The fallen pose stays for some frames before the fall is raised; it is not the one kept.
             wheel.localPosition += new Vector3(0, 3, 0);
             wheel.localRotation = Quaternion.Euler(0, 0, 90);
+            Play("wait 0.1");
             body.velocity = new Vector3(4, 0, 0);
             EventManager.CastCheckCaerseIA();
             Assert.True(body.velocity == Vector3.zero && !body.useGravity);
-            Assert.True(wheel.localPosition != last);
+            Assert.True(wheel.localPosition != saved);
             Play("wait 0.01");
-            Assert.True(wheel.localPosition == last);
+            Assert.True(wheel.localPosition == saved);
             Assert.Equal(Quaternion.identity, wheel.localRotation);
             Assert.True(body.useGravity);
             Assert.Empty(Exceptions);

@@ -30,6 +30,9 @@ namespace Game.Tests
         {
             Race("Forest1", false);
             Image reloj = Find<Image>("Reloj");
+            int starts = 0;
+            System.Action started = () => starts++;
+            EventManager.OnGameStarts += started;
             Play("wait 1");
             Assert.Equal("3", reloj.sprite.name);
             Play("wait 1.5");
@@ -45,8 +48,10 @@ namespace Game.Tests
             Assert.True(Motorcycle_Controller.isControllable);
             Assert.InRange(TiempoScript.instance.tiempoCarrera, 0.4f, 0.6f);
 
-            // GO is raised on every frame of its second, but the clock starts once.
+            // GO shows for its second, and the game start is raised once.
             Play("wait 1");
+            EventManager.OnGameStarts -= started;
+            Assert.Equal(1, starts);
             Assert.Null(GameObject.Find("CuentaAtras"));
             Assert.InRange(TiempoScript.instance.tiempoCarrera, 1.4f, 1.6f);
             Assert.Empty(Exceptions);

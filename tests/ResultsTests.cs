@@ -74,6 +74,9 @@ namespace Game.Tests
             Assert.Equal(NameScript.namePlayer, Text("Entry1Name"));
             Assert.Equal("150", Text("Entry1Points"));
             Assert.Equal("+1", Text("Entry1Tricks"));
+            // Both rivals still race on the same clock time: CPU goes second, CPU 2 third.
+            Assert.Equal("CPU", Text("Entry2Name"));
+            Assert.Equal("CPU 2", Text("Entry3Name"));
             Assert.Equal(4, ControlNiveles.CurrentChampionshipLevel);
 
             // The second rival to finish keeps its time in the second entry; the last one's stays live.

@@ -102,7 +102,7 @@ public class LeanTween : MonoBehaviour
         return tween;
     }
 
-    public static void cancelAll() => tweens.Clear();
+    public static void cancel(GameObject gameObject) => tweens.RemoveAll(tween => tween.target != null && tween.target.gameObject == gameObject);
 
     private void Update()
     {
