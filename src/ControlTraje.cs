@@ -84,13 +84,17 @@ public class ControlTraje : MonoBehaviour
 
     void OnEnable()
     {
+        // Must load before anything reads the Unlockables arrays.
+        Unlockables.Load();// cargamos los easter eggs 
+
         // Subscribed before the category is set below, so that assignment redraws this panel.
         OnCategoryChange += OnCategoryChanged;
         OnSeasonChange += OnSeasonChanged; // nos suscribimos a las funciones
 
-        // The shop always opens on the summer rider with the helmet category.
+        // The shop always opens on the summer rider with the helmet category, and in summer.
         MainMenuManager.RiderStatus = "pilotoMC";
         pilotoMangaCorta.SetActive(true);
+        OnSummerButtonPressed();
         
         CurrentCategory = "helmet"; // nos aseguramos que el estado del traje es cascos y no el anterior
         // This call raises the event a second time after the setter has already done so; the
@@ -102,9 +106,6 @@ public class ControlTraje : MonoBehaviour
         {
             fondoGris[i].color = new Color32(161, 161, 161, 255);
         }
-
-        // Must load before anything reads the Unlockables arrays.
-        Unlockables.Load();// cargamos los easter eggs 
     }
 
     void OnDisable()

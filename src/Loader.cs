@@ -54,6 +54,7 @@ public class Loader : MonoBehaviour
 
     private IEnumerator Initialize()
     {
+        state = LoaderState.Initializing;
         stateText.text = "Initializing plugins...";
         yield return new WaitForSecondsRealtime(0.5f);
 
@@ -82,5 +83,6 @@ public class Loader : MonoBehaviour
         stateText.text = "Starting game...";
         // Single mode, so this loader scene is unloaded once the next one is ready.
         SceneManager.LoadSceneAsync(nextSceneName);
+        state = LoaderState.Finished;
     }
 }

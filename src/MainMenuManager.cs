@@ -240,10 +240,10 @@ public void OnContinueButtonPressed_FromRiderSelection()
 	//Si el estado del Rider es moto con casco verano
 	if(RiderStatus == "pilotoMC")
 	{
-		// The summer rider checks a summer helmet but winter clothes; the indices are never
+		// The summer rider checks a summer helmet and summer clothes; the indices are never
 		// changed except to 0 in OnSeasonButtonPressed, so each array must hold at least one
 		// entry.
-		if (Unlockables.unlockedMotorbikes[indiceMoto] == 1 && Unlockables.unlockedSummerHelmets[indiceCascoMC] == 1 && Unlockables.unlockedWinterClothes[indiceTrajeMC] == 1)
+		if (Unlockables.unlockedMotorbikes[indiceMoto] == 1 && Unlockables.unlockedSummerHelmets[indiceCascoMC] == 1 && Unlockables.unlockedSummerClothes[indiceTrajeMC] == 1)
 		{
 		   if (RaceStatus=="Quick")
 			{
@@ -264,7 +264,7 @@ public void OnContinueButtonPressed_FromRiderSelection()
 	//Si el estado del Rider es moto con casco invierno
 	else if(RiderStatus == "pilotoML")
 	{
-		if (Unlockables.unlockedMotorbikes[indiceMoto] == 1 && Unlockables.unlockedWinterHelmets[indiceCascoML] == 1 && Unlockables.unlockedSummerClothes[indiceTrajeML] == 1)
+		if (Unlockables.unlockedMotorbikes[indiceMoto] == 1 && Unlockables.unlockedWinterHelmets[indiceCascoML] == 1 && Unlockables.unlockedWinterClothes[indiceTrajeML] == 1)
 		{
 			if (RaceStatus=="Quick")
 			{worldsPanel.SetActive(true);
@@ -377,8 +377,8 @@ public void OnSeasonButtonPressed()
 		indiceTrajeML = 0;
 
 		//Render de material
-		materialManager.PlayerMaterials.SetSummerClothes(materialManager.summerRiderTextures[indiceTrajeML]);
-		materialManager.PlayerMaterials.SetSummerHelmet(materialManager.summerRiderTextures[indiceCascoML]);
+		materialManager.PlayerMaterials.SetWinterClothes(materialManager.winterRiderTextures[indiceTrajeML]);
+		materialManager.PlayerMaterials.SetWinterHelmet(materialManager.winterRiderTextures[indiceCascoML]);
 
 		//Estado y render
 		RiderStatus = "pilotoML";

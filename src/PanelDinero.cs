@@ -7,11 +7,12 @@ public GameObject textoDinero;
 
 /// <summary>
 /// Subscribing in OnEnable and unsubscribing in OnDisable keeps a hidden panel from receiving
-/// updates; Start fills in the initial value.
+/// updates, so OnEnable shows the value it missed; Start fills in the initial value.
 /// </summary>
 void OnEnable()
 {
 Money.OnMoneyChange += OnMoneyChanged;
+OnMoneyChanged(Money.CurrentValue);
 }
 
 void OnDisable()

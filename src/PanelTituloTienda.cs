@@ -27,8 +27,8 @@ void Start ()
 	}
 	else
 	{
-		StartCoroutine(CheckPlusIcon());
 		imagePlus.SetActive(false);
+		StartCoroutine(CheckPlusIcon());
 	}
 }
 

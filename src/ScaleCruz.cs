@@ -13,7 +13,11 @@ public class ScaleCruz : MonoBehaviour
 
   void OnEnable()
   {
-      IniciarLeanTween();
+      // A tween still running from before the object was hidden goes on with its loop.
+      if (!LeanTween.isTweening(id))
+      {
+          IniciarLeanTween();
+      }
   }
 
   /// <summary>

@@ -11,8 +11,12 @@ public class VerVideoTienda : MonoBehaviour
 
     void OnDisable()
     {
-        // Unlike VerVideo, this unsubscribe is not null-guarded.
-        WelbeVo.PriledexUnit.Ads.OnRewardObtain -= OnRewardObtained;
+        // As in VerVideo, the Ads service can be torn down before this object.
+        if (WelbeVo.PriledexUnit.Instance != null &&
+            WelbeVo.PriledexUnit.Ads != null)
+        {
+            WelbeVo.PriledexUnit.Ads.OnRewardObtain -= OnRewardObtained;
+        }
     }
 
     private void OnEnable()

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using GooglePlayGames;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using WelbeVo;
 using Xunit;
@@ -11,7 +13,16 @@ namespace Game.Tests
         public void LoaderInitializesThePluginsAndOpensTheMainMenu()
         {
             SceneManager.LoadScene("Loader");
-            string screen = Play("wait 5", "show");
+            Loader loader = UnityEngine.Object.FindObjectOfType<Loader>();
+            var states = new List<Loader.LoaderState>();
+            string screen = "";
+            for (int frame = 0; frame < 300; frame++)
+            {
+                screen += Play("wait 0.01");
+                if (loader != null && !states.Contains(loader.State)) states.Add(loader.State);
+            }
+            Assert.Equal(new[] { Loader.LoaderState.CheckingConnection, Loader.LoaderState.Initializing, Loader.LoaderState.Finished }, states.ToArray());
+            screen += Play("show");
 
             int checking = screen.IndexOf("StateText: Checking internet connection...");
             int initializing = screen.IndexOf("StateText: Initializing plugins...");

@@ -100,9 +100,15 @@ namespace Game.Tests
         public void SeasonSoundLeaderboardsAndAchievementsButtons()
         {
             Boot();
-            Play("click QuickRaceButton", "click SeasonButton");
+            Play("click QuickRaceButton");
+            // Turning to winter puts the winter gear back to its first texture and keeps the summer gear.
+            Materials.PlayerMaterials.SetSummerHelmet(Materials.summerRiderTextures[4]);
+            Materials.PlayerMaterials.SetWinterHelmet(Materials.winterRiderTextures[3]);
+            Play("click SeasonButton");
             Assert.Equal("pilotoML", MainMenuManager.RiderStatus);
             Assert.True(Active("RiderWinter") && !Active("RiderSummer"));
+            Assert.Same(Materials.winterRiderTextures[0], TextureOf(Materials.PlayerMaterials, "snowRiderHelmetMaterials"));
+            Assert.Same(Materials.summerRiderTextures[4], TextureOf(Materials.PlayerMaterials, "regularRiderHelmetMaterials"));
             Play("click SeasonButton");
             Assert.Equal("pilotoMC", MainMenuManager.RiderStatus);
             Assert.True(Active("RiderSummer") && !Active("RiderWinter"));
@@ -150,6 +156,13 @@ namespace Game.Tests
             string screen = Play("click WatchVideoButton", "click PlayVideoButton");
             Assert.Contains("MoneyText: 600", screen);
             Assert.Equal(600, Money.CurrentValue);
+
+            // A money panel shown again shows what changed while it was hidden.
+            GameObject panel = GameObject.Find("MoneyPanel");
+            panel.SetActive(false);
+            Money.CurrentValue = 700;
+            panel.SetActive(true);
+            Assert.Equal("700", Text("MoneyText"));
         }
 
         [Fact]
@@ -187,6 +200,13 @@ namespace Game.Tests
             }
             Assert.Equal(2, pulses);
             Assert.Equal(1f, plus.localScale.x);
+
+            // Hidden and shown again mid-pulse, it keeps one loop at its own size.
+            while (plus.localScale.x < 1.15f) Engine.Frame();
+            Play("click QuickRaceButton", "click BackFromRiderSelection");
+            float most = 0;
+            Engine.Run(5, () => most = System.Math.Max(most, plus.localScale.x));
+            Assert.InRange(most, 1.19f, 1.2001f);
 
             Money.CurrentValue = 5;
             SceneManager.LoadScene("MainMenu");

@@ -83,6 +83,13 @@ namespace Game.Tests
 
             Assert.Contains("PanelTitle: motorbike", Play("click MotorbikeButton"));
             Assert.True(Active("Moto") && !Active("RiderButtons") && Active("Slot1Moto") && Active("Slot1Lock"));
+
+            // Closed in winter and opened again, the selection is back in summer and the winter button turns the rider.
+            Play("click VideoButton", "click HomeButton");
+            Assert.Equal(Season.Summer, ControlTraje.CurrentSeason);
+            Play("click CloudButton");
+            Assert.Equal("pilotoML", MainMenuManager.RiderStatus);
+            Assert.True(traje.pilotoMangaLarga.activeSelf && !traje.pilotoMangaCorta.activeSelf);
         }
 
         [Fact]

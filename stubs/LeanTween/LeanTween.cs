@@ -102,6 +102,8 @@ public class LeanTween : MonoBehaviour
         return tween;
     }
 
+    public static bool isTweening(int uniqueId) => tweens.Exists(tween => tween.id == uniqueId);
+
     public static void cancel(GameObject gameObject) => tweens.RemoveAll(tween => tween.target != null && tween.target.gameObject == gameObject);
 
     private void Update()
