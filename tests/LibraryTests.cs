@@ -38,6 +38,9 @@ namespace Game.Tests
             NeuralNetwork copy = nn.Copy();
             nn.Mutate(() => 1f);
             Near(new[] { 0.9932829f, 0.9932829f }, nn.Evaluate(new[] { 1f, 2f, 3f }));
+            NeuralNetwork stored = NeuralNetwork.Deserialize(nn.Serialize());
+            Near(new[] { 0.9932829f, 0.9932829f }, stored.Evaluate(new[] { 1f, 2f, 3f }));
+            Assert.Equal(0.1f, stored.LearningRate);
             Near(new[] { 0.5f, 0.5f }, copy.Evaluate(new[] { 1f, 2f, 3f }));
             Assert.Throws<ArgumentException>(() => nn.Evaluate(new[] { 1f, 2f }));
 
@@ -88,6 +91,7 @@ namespace Game.Tests
             m.Map((v, i, j) => i * 10 + j);
             Assert.Equal(new[] { 0f, 1, 2, 10, 11, 12 }, m.ToArray());
             Assert.Equal(new[] { 0f, 10, 1, 11, 2, 12 }, WeightMatrix.Transpose(m).ToArray());
+            Assert.Equal(new[] { 0f, 10, 1, 11, 2, 12 }, WeightMatrix.Transpose(WeightMatrix.Deserialize(m.Serialize())).ToArray());
             var copy = new WeightMatrix(m);
             m.Multiply(2f);
             Assert.Equal(new[] { 0f, 2, 4, 20, 22, 24 }, m.ToArray());

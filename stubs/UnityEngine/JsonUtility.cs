@@ -167,7 +167,7 @@ namespace UnityEngine
             }
             var fields = node as Dictionary<string, object>;
             if (fields == null) return existing;
-            return Populate(existing ?? Activator.CreateInstance(type, true), fields);
+            return Populate(existing ?? New(type), fields);
         }
 
         /// <summary>Numbers are kept as their text, objects as dictionaries, arrays as lists.</summary>

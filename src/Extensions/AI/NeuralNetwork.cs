@@ -14,12 +14,17 @@ namespace Extensions.AI
 		private readonly int hiddenNodeCount;
 		private readonly int outputNodeCount;
 
+		[SerializeField]
 		private WeightMatrix bias_h;
+		[SerializeField]
 		private WeightMatrix bias_o;
+		[SerializeField]
 		private WeightMatrix weights_ih;
+		[SerializeField]
 		private WeightMatrix weights_ho;
 
 		private ActivationFunction activationFunction = new SigmoidActivationFunction();
+		[SerializeField]
 		private float learningRate = .1f;
 
 		/// <summary>
@@ -168,6 +173,10 @@ namespace Extensions.AI
 		/// <returns></returns>
 		public string Serialize()
 		{
+			bias_h.StoreCells();
+			bias_o.StoreCells();
+			weights_ih.StoreCells();
+			weights_ho.StoreCells();
 			return JsonUtility.ToJson(this);
 		}
 
@@ -178,7 +187,14 @@ namespace Extensions.AI
 		/// <returns></returns>
 		public static NeuralNetwork Deserialize(string data)
 		{
-			return JsonUtility.FromJson<NeuralNetwork>(data);
+			NeuralNetwork neuralNetwork = JsonUtility.FromJson<NeuralNetwork>(data);
+			neuralNetwork.bias_h.RestoreCells();
+			neuralNetwork.bias_o.RestoreCells();
+			neuralNetwork.weights_ih.RestoreCells();
+			neuralNetwork.weights_ho.RestoreCells();
+			// The activation function is not serialized; as with Copy, it is the sigmoid.
+			neuralNetwork.activationFunction = new SigmoidActivationFunction();
+			return neuralNetwork;
 		}
 
 		/// <summary>

@@ -8,6 +8,14 @@ namespace Extensions.AI
 	public class WeightMatrix
 	{
 		private float[,] data;
+		// JsonUtility cannot store the two-dimensional array, so Serialize keeps its shape and its
+		// cells, row by row, in these fields, and Deserialize rebuilds the array from them.
+		[SerializeField]
+		private int rows;
+		[SerializeField]
+		private int columns;
+		[SerializeField]
+		private float[] cells;
 
 		/// <summary>
 		/// Shares no storage with the source matrix.
@@ -212,7 +220,21 @@ namespace Extensions.AI
 		/// <returns></returns>
 		public string Serialize()
 		{
+			StoreCells();
 			return JsonUtility.ToJson(this);
+		}
+
+		internal void StoreCells()
+		{
+			rows = Rows;
+			columns = Columns;
+			cells = ToArray();
+		}
+
+		internal void RestoreCells()
+		{
+			data = new float[rows, columns];
+			Map((v, i, j) => cells[i * columns + j]);
 		}
 
 		/// <summary>
@@ -222,7 +244,9 @@ namespace Extensions.AI
 		/// <returns></returns>
 		public static WeightMatrix Deserialize(string data)
 		{
-			return JsonUtility.FromJson<WeightMatrix>(data);
+			WeightMatrix matrix = JsonUtility.FromJson<WeightMatrix>(data);
+			matrix.RestoreCells();
+			return matrix;
 		}
 	}
 }
