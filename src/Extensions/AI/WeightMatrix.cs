@@ -87,9 +87,11 @@ namespace Extensions.AI
 			return list.ToArray();
 		}
 
+		// One generator for all matrices: generators made in the same tick would share a time seed.
+		private static readonly global::System.Random random = new global::System.Random();
+
 		public void Randomize()
 		{
-			global::System.Random random = new global::System.Random();
 			// NextDouble is in [0, 1), so each weight lands in [-1, 1); for example, 0.25 becomes
 			// -0.5.
 			Map(() => ((float)random.NextDouble() * 2) - 1);
