@@ -247,6 +247,7 @@ namespace Game.Tests
         }
 
         private enum Fruit { Apple, Pear, Plum }
+        private enum Small : byte { S, M }
 
         [Fact]
         public void EnumValuesAndLinkedConstants()
@@ -256,6 +257,7 @@ namespace Game.Tests
             var seen = new List<Fruit>();
             EnumUtil.ForEach<Fruit>(seen.Add);
             Assert.Equal("Apple Pear Plum", string.Join(" ", seen));
+            Assert.Equal("S M", string.Join(" ", EnumUtil.Values<Small>()));
             Assert.Throws<ArgumentException>(() => EnumUtil.ValueCount<int>());
             Assert.Throws<ArgumentException>(() => EnumUtil.Values<int>());
         }

@@ -41,9 +41,8 @@ namespace Extensions.System
             Array enumValArray = Enum.GetValues(enumType);
             var values = new List<T>(enumValArray.Length);
 
-            // Unboxing to int only works for enums whose underlying type is int. Other enums throw
-            // here.
-            foreach (int value in enumValArray)
+            // Unboxing to T works whatever the underlying type (byte, short, long, ...) is.
+            foreach (T value in enumValArray)
             {
                 values.Add((T)Enum.Parse(enumType, value.ToString()));
             }
