@@ -299,6 +299,7 @@ namespace Game.Tests
             Assert.Equal(-1, new[] { -3, -1, -2 }.Maximum());
             Assert.Equal(1.5f, new[] { 1, 2 }.Mean());
             Assert.True(float.IsNaN(new int[0].Mean()));
+            Assert.Equal(2e9f, new[] { 2000000000, 2000000000 }.Mean());
 
             float[] floats = { 1, 2, 3, 4 };
             Assert.Equal(2.5f, floats.Mean());

@@ -75,7 +75,7 @@ namespace Extensions.System
         public static float Mean(this IEnumerable<int> values)
         {
             int count = 0;
-            int sum = 0;
+            long sum = 0;
 
             foreach (int value in values)
             {
@@ -83,7 +83,7 @@ namespace Extensions.System
                 sum += value;
             }
 
-            // The int sum is turned into float before dividing, so {1, 2} gives 1.5 and not 1.
+            // The long sum is turned into float before dividing, so {1, 2} gives 1.5 and not 1.
             return (float)sum /(float) count;
         }
 
