@@ -321,6 +321,7 @@ namespace Game.Tests
             Assert.Equal("(1, a)", t.ToString());
             Assert.Equal(2, t.Size);
             Assert.True(new Tuple2(1, null) == new Tuple2(1, null));
+            Assert.Equal("(1, )", new Tuple2(1, null).ToString());
             Assert.True((Tuple2)null == null);
             Assert.False(t == null);
             string unpacked = null;

@@ -49,7 +49,7 @@ namespace Extensions.Tuple
 
         public override string ToString()
         {
-            return String.Format("({0}, {1})", item1.ToString(), item2.ToString());
+            return String.Format("({0}, {1})", item1, item2);
         }
 
         public bool Equals(Tuple<T1, T2> other)
@@ -140,7 +140,7 @@ namespace Extensions.Tuple
 
         public override string ToString()
         {
-            return String.Format("({0}, {1}, {2})", item1.ToString(), item2.ToString(), item3.ToString());
+            return String.Format("({0}, {1}, {2})", item1, item2, item3);
         }
 
         public bool Equals(Tuple<T1, T2, T3> other)
@@ -227,9 +227,9 @@ namespace Extensions.Tuple
 
         public override string ToString()
         {
-            // The string array binds to the params object[] parameter, so each element fills one
-            // placeholder.
-            return String.Format("({0}, {1}, {2}, {3})", new[] { item1.ToString(), item2.ToString(), item3.ToString(), item4.ToString() });
+            // The array binds to the params object[] parameter, so each element fills one
+            // placeholder; a null item fills it with nothing.
+            return String.Format("({0}, {1}, {2}, {3})", new object[] { item1, item2, item3, item4 });
         }
 
         public bool Equals(Tuple<T1, T2, T3, T4> other)
