@@ -72,11 +72,12 @@ public static class ShapingFunction
         float aY = 1 - cY - bY;
 
         // x is the first guess for t. It is exact when the control x values are 1/3 and 2/3, since
-        // x(t) = t then.
+        // x(t) = t then, and at the ends x = 0 and x = 1.
         float t = x;
 
-        // Always five Newton steps, with no convergence test.
-        for (int i = 0; i < 5; i++) // Newton-Raphson
+        // Five Newton steps, with no convergence test, and none at the ends: there dx/dt is 0 for a
+        // control x of 0 or 1, and the step would be 0 times infinity (NaN) or a jump to the other end.
+        for (int i = 0; i < 5 && x != 0 && x != 1; i++) // Newton-Raphson
         {
             float xForT = GetXFromT(t, aX, bX, cX, 0);
             var slopeForT = GetSlopeFromT(t, aX, bX, cX);

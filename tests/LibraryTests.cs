@@ -464,6 +464,9 @@ namespace Game.Tests
             Assert.Equal(0.736068f, ShapingFunction.QuadraticBezier(0.25f, 0.75f, 0.5f), 5);
             Assert.Equal(0.30059522f, ShapingFunction.QuadraticBezier(0.5f, 0.5f, 0.3f), 5);
             Assert.Equal(0.12916f, ShapingFunction.CubicBezier(0.42f, 0, 0.58f, 1, 0.25f), 4);
+            // Ease-in and ease-out reach their ends, where dx/dt is 0.
+            Assert.Equal(new[] { 1f, 0f, 1f }, new[] { ShapingFunction.CubicBezier(0.42f, 0, 1, 1, 1), ShapingFunction.CubicBezier(0, 0, 0.58f, 1, 0),
+                ShapingFunction.CubicBezier(0.14f, 0.1f, 1, 0.5f, 1) });
             Assert.Equal(0.4f, ShapingFunction.CubicBezierThroughTwoPoints(0.2f, 0.4f, 0.6f, 0.8f, 0.2f), 4);
 
             Assert.Equal(0.13397f, ShapingFunction.CircularEaseIn(0.5f), 4);
