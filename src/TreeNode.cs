@@ -125,8 +125,8 @@ public class TreeNode<T> : IEnumerable<TreeNode<T>>
      */
     public TreeNodeList<T> ConvertToListWithReturnNodes()
     {
-        // Same walk, with a null entry after every leaf as its return indicator. The example above
-        // yields root, A, C, null, B, null.
+        // Same walk, with null entries marked as returns after every leaf, one for each level up to
+        // the parent of the next node. The example above yields root, A, C, null, null, B, null.
         TreeNodeList<T> treeList = new TreeNodeList<T>();
         List<TreeNode<T>> treeVisited = new List<TreeNode<T>>();
         Stack<TreeNode<T>> treeStack = new Stack<TreeNode<T>>();
@@ -146,8 +146,10 @@ public class TreeNode<T> : IEnumerable<TreeNode<T>>
                     treeStack.Push(child);
             }
 
-            //Add a return node indicator if this node is a leaf
-            if (node.IsLeaf) treeList.Add(null);
+            //Add a return node indicator for a leaf and for each level climbed from it to the next node's parent
+            if (node.IsLeaf)
+                for (int level = node.Level; level >= (treeStack.Count > 0 ? treeStack.Peek().Level : Level + 1); level--)
+                    treeList.Add(null, true);
         }
 
         return treeList;

@@ -442,15 +442,21 @@ namespace Game.Tests
             Assert.True(root.IsRoot && b.IsLeaf && !a.IsLeaf && !a.IsRoot);
             Assert.Equal(new[] { "A", "B" }, root.Children);
             Assert.Equal("TreeNode<String>: root", root.ToString());
-            Assert.Equal(new[] { "root", "A", "C", null, "B", null }, new List<TreeNode<string>>(root.ConvertToListWithReturnNodes().NodeList).ConvertAll(n => n?.Item));
+            TreeNodeList<string> marked = root.ConvertToListWithReturnNodes();
+            Assert.Equal(new[] { "root", "A", "C", null, null, "B", null }, new List<TreeNode<string>>(marked.NodeList).ConvertAll(n => n?.Item));
+            // The list rebuilds the tree.
+            foreach (TreeNodeList<string> stored in new[] { marked })
+            {
+                TreeNode<string> back = stored.ConvertToTree();
+                Assert.Equal(new[] { "A", "B" }, back.Children);
+                Assert.Equal(new[] { "C" }, back.ChildrenNodes[0].Children);
+            }
             a.RemoveChildren();
             Assert.True(a.IsLeaf);
 
             // root{A, B}: one return after each leaf climbs back to root.
             TreeNodeList<string> list = root.ConvertToListWithReturnNodes();
-            Assert.False(list.IsReturnNode(2));
-            list.SetReturnNode(2, true);
-            list.SetReturnNode(4, true);
+            Assert.True(list.IsReturnNode(2) && list.IsReturnNode(4));
             TreeNode<string> rebuilt = list.ConvertToTree();
             Assert.Equal("root", rebuilt.Item);
             Assert.Equal(new[] { "A", "B" }, rebuilt.Children);
