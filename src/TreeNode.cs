@@ -10,6 +10,7 @@ using UnityEngine;
 [Serializable]
 public class TreeNode<T> : IEnumerable<TreeNode<T>>
 {
+    [SerializeField]
     protected T item;
     protected TreeNode<T> parent;
     protected List<TreeNode<T>> children;
@@ -264,10 +265,7 @@ public class TreeNodeList<T>
 {
     [SerializeField]
     private List<TreeNode<T>> nodeList;
-    /// <summary>
-    /// A private field without SerializeField is not serialized by Unity, so return indices exist
-    /// only in memory.
-    /// </summary>
+    [SerializeField]
     private List<int> returnNodeList;
 
     public TreeNodeList()

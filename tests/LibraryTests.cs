@@ -444,8 +444,8 @@ namespace Game.Tests
             Assert.Equal("TreeNode<String>: root", root.ToString());
             TreeNodeList<string> marked = root.ConvertToListWithReturnNodes();
             Assert.Equal(new[] { "root", "A", "C", null, null, "B", null }, new List<TreeNode<string>>(marked.NodeList).ConvertAll(n => n?.Item));
-            // The list rebuilds the tree.
-            foreach (TreeNodeList<string> stored in new[] { marked })
+            // The list rebuilds the tree, also once Unity has stored it.
+            foreach (TreeNodeList<string> stored in new[] { marked, JsonUtility.FromJson<TreeNodeList<string>>(JsonUtility.ToJson(marked)) })
             {
                 TreeNode<string> back = stored.ConvertToTree();
                 Assert.Equal(new[] { "A", "B" }, back.Children);

@@ -93,7 +93,7 @@ namespace UnityEngine
             else if (type.IsPrimitive) sb.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
             else if (typeof(Object).IsAssignableFrom(type))
                 sb.Append("{\"instanceID\":").Append(value is Object o && o != null ? o.GetInstanceID() : 0).Append('}');
-            else if (type.IsArray || type.IsGenericType)
+            else if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 sb.Append('[');
@@ -151,7 +151,7 @@ namespace UnityEngine
             if (type.IsPrimitive)
                 return node is string number ? System.Convert.ChangeType(double.Parse(number, CultureInfo.InvariantCulture), type, CultureInfo.InvariantCulture) : existing;
             if (typeof(Object).IsAssignableFrom(type)) return existing;
-            if (type.IsArray || type.IsGenericType)
+            if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 var items = (node as List<object> ?? new List<object>()).Select(n => ConvertNode(n, element, element.IsValueType ? Activator.CreateInstance(element) : null)).ToList();
