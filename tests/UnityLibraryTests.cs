@@ -23,7 +23,7 @@ namespace Game.Tests
             mixer.Expose("Music", 0);
             mixer.SetFloatAsLinear("Music", 0.5f);
             mixer.GetFloat("Music", out float decibels);
-            Assert.Equal(20 * Mathf.Log(0.5f), decibels, 4);
+            Assert.Equal(-6.0206f, decibels, 4);
             mixer.GetFloatAsLinear("Music", out float linear);
             Assert.Equal(0.5f, linear, 5);
             mixer.SetFloatAsLinear("Music", 0f);

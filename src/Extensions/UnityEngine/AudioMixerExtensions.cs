@@ -12,7 +12,7 @@ namespace Extensions.UnityEngine
             {
                 // Value in dB with range [-80, 20]
                 // Value in linear with range [0, 1] 
-                value = Mathf.Exp(value * 0.05f);
+                value = Mathf.Pow(10f, value * 0.05f);
             }
         }
         public static void SetFloatAsLinear(this AudioMixer audioMixer, string name, float value)
@@ -24,7 +24,8 @@ namespace Extensions.UnityEngine
             // Value in dB with range [-80, 20]
             // Value in linear with range [0, 1] 
             // value = 1 = 0dB
-            audioMixer.SetFloat(name, Mathf.Log(value) * 20);
+            // Decibels are 20 times the base-10 logarithm, so 0.5 is about -6 dB
+            audioMixer.SetFloat(name, Mathf.Log(value) / Mathf.Log(10f) * 20);
         }
     }
 }
