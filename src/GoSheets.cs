@@ -10,8 +10,8 @@ public class GoSheets : MonoBehaviour
     private string cachedSheet;
 
     /// <summary>
-    /// Starts the fetch as a coroutine, so the callback always runs in a later frame, never inside
-    /// this call.
+    /// Starts the fetch as a coroutine, so the callback runs in a later frame, never inside this
+    /// call; a failed download logs its error and does not call it.
     /// </summary>
     public void GetCell(string url, int column, int row, Action<string, int, int, string> method)
     {
@@ -37,6 +37,13 @@ public class GoSheets : MonoBehaviour
             var webRequest = new WWW(url);
 
             yield return webRequest;
+
+            // A failed download is neither cached nor read, so the next call fetches again.
+            if (!String.IsNullOrEmpty(webRequest.error))
+            {
+                Debug.LogError(webRequest.error);
+                yield break;
+            }
 
             cachedURL = url;
             cachedSheet = webRequest.text;

@@ -181,6 +181,12 @@ namespace Game.Tests
             Assert.Equal("name", Cell(sheets, url, 1, 1));
             sheets.ClearCache();
             Assert.Equal("changed", Cell(sheets, url, 1, 1));
+
+            // A failed download is not cached: the sheet is fetched again once it is there.
+            string late = Path.Combine(DataDir, "late.tsv"), lateUrl = new Uri(late).AbsoluteUri;
+            Assert.Null(Cell(sheets, lateUrl, 1, 1));
+            File.WriteAllText(late, "x");
+            Assert.Equal("x", Cell(sheets, lateUrl, 1, 1));
         }
     }
 }

@@ -296,6 +296,7 @@ namespace UnityEngine
 
         public override bool keepWaiting => !request.IsCompleted;
         public string text => request.Status == TaskStatus.RanToCompletion ? request.Result : string.Empty;
+        public string error => request.IsFaulted ? request.Exception.InnerException.Message : null;
     }
     #endregion
 
