@@ -38,6 +38,9 @@ namespace Game.Tests
             NeuralNetwork copy = nn.Copy();
             nn.Mutate(() => 1f);
             Near(new[] { 0.9932829f, 0.9932829f }, nn.Evaluate(new[] { 1f, 2f, 3f }));
+            NeuralNetwork stored = NeuralNetwork.Deserialize(nn.Serialize());
+            Near(new[] { 0.9932829f, 0.9932829f }, stored.Evaluate(new[] { 1f, 2f, 3f }));
+            Assert.Equal(0.1f, stored.LearningRate);
             Near(new[] { 0.5f, 0.5f }, copy.Evaluate(new[] { 1f, 2f, 3f }));
             Assert.Throws<ArgumentException>(() => nn.Evaluate(new[] { 1f, 2f }));
 
@@ -88,6 +91,7 @@ namespace Game.Tests
             m.Map((v, i, j) => i * 10 + j);
             Assert.Equal(new[] { 0f, 1, 2, 10, 11, 12 }, m.ToArray());
             Assert.Equal(new[] { 0f, 10, 1, 11, 2, 12 }, WeightMatrix.Transpose(m).ToArray());
+            Assert.Equal(new[] { 0f, 10, 1, 11, 2, 12 }, WeightMatrix.Transpose(WeightMatrix.Deserialize(m.Serialize())).ToArray());
             var copy = new WeightMatrix(m);
             m.Multiply(2f);
             Assert.Equal(new[] { 0f, 2, 4, 20, 22, 24 }, m.ToArray());
@@ -243,6 +247,7 @@ namespace Game.Tests
         }
 
         private enum Fruit { Apple, Pear, Plum }
+        private enum Small : byte { S, M }
 
         [Fact]
         public void EnumValuesAndLinkedConstants()
@@ -252,6 +257,7 @@ namespace Game.Tests
             var seen = new List<Fruit>();
             EnumUtil.ForEach<Fruit>(seen.Add);
             Assert.Equal("Apple Pear Plum", string.Join(" ", seen));
+            Assert.Equal("S M", string.Join(" ", EnumUtil.Values<Small>()));
             Assert.Throws<ArgumentException>(() => EnumUtil.ValueCount<int>());
             Assert.Throws<ArgumentException>(() => EnumUtil.Values<int>());
         }
@@ -293,6 +299,7 @@ namespace Game.Tests
             Assert.Equal(-1, new[] { -3, -1, -2 }.Maximum());
             Assert.Equal(1.5f, new[] { 1, 2 }.Mean());
             Assert.True(float.IsNaN(new int[0].Mean()));
+            Assert.Equal(2e9f, new[] { 2000000000, 2000000000 }.Mean());
 
             float[] floats = { 1, 2, 3, 4 };
             Assert.Equal(2.5f, floats.Mean());
@@ -314,6 +321,7 @@ namespace Game.Tests
             Assert.Equal("(1, a)", t.ToString());
             Assert.Equal(2, t.Size);
             Assert.True(new Tuple2(1, null) == new Tuple2(1, null));
+            Assert.Equal("(1, )", new Tuple2(1, null).ToString());
             Assert.True((Tuple2)null == null);
             Assert.False(t == null);
             string unpacked = null;
@@ -434,15 +442,21 @@ namespace Game.Tests
             Assert.True(root.IsRoot && b.IsLeaf && !a.IsLeaf && !a.IsRoot);
             Assert.Equal(new[] { "A", "B" }, root.Children);
             Assert.Equal("TreeNode<String>: root", root.ToString());
-            Assert.Equal(new[] { "root", "A", "C", null, "B", null }, new List<TreeNode<string>>(root.ConvertToListWithReturnNodes().NodeList).ConvertAll(n => n?.Item));
+            TreeNodeList<string> marked = root.ConvertToListWithReturnNodes();
+            Assert.Equal(new[] { "root", "A", "C", null, null, "B", null }, new List<TreeNode<string>>(marked.NodeList).ConvertAll(n => n?.Item));
+            // The list rebuilds the tree, also once Unity has stored it.
+            foreach (TreeNodeList<string> stored in new[] { marked, JsonUtility.FromJson<TreeNodeList<string>>(JsonUtility.ToJson(marked)) })
+            {
+                TreeNode<string> back = stored.ConvertToTree();
+                Assert.Equal(new[] { "A", "B" }, back.Children);
+                Assert.Equal(new[] { "C" }, back.ChildrenNodes[0].Children);
+            }
             a.RemoveChildren();
             Assert.True(a.IsLeaf);
 
             // root{A, B}: one return after each leaf climbs back to root.
             TreeNodeList<string> list = root.ConvertToListWithReturnNodes();
-            Assert.False(list.IsReturnNode(2));
-            list.SetReturnNode(2, true);
-            list.SetReturnNode(4, true);
+            Assert.True(list.IsReturnNode(2) && list.IsReturnNode(4));
             TreeNode<string> rebuilt = list.ConvertToTree();
             Assert.Equal("root", rebuilt.Item);
             Assert.Equal(new[] { "A", "B" }, rebuilt.Children);
@@ -456,6 +470,9 @@ namespace Game.Tests
             Assert.Equal(0.736068f, ShapingFunction.QuadraticBezier(0.25f, 0.75f, 0.5f), 5);
             Assert.Equal(0.30059522f, ShapingFunction.QuadraticBezier(0.5f, 0.5f, 0.3f), 5);
             Assert.Equal(0.12916f, ShapingFunction.CubicBezier(0.42f, 0, 0.58f, 1, 0.25f), 4);
+            // Ease-in and ease-out reach their ends, where dx/dt is 0.
+            Assert.Equal(new[] { 1f, 0f, 1f }, new[] { ShapingFunction.CubicBezier(0.42f, 0, 1, 1, 1), ShapingFunction.CubicBezier(0, 0, 0.58f, 1, 0),
+                ShapingFunction.CubicBezier(0.14f, 0.1f, 1, 0.5f, 1) });
             Assert.Equal(0.4f, ShapingFunction.CubicBezierThroughTwoPoints(0.2f, 0.4f, 0.6f, 0.8f, 0.2f), 4);
 
             Assert.Equal(0.13397f, ShapingFunction.CircularEaseIn(0.5f), 4);

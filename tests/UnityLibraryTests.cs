@@ -23,7 +23,7 @@ namespace Game.Tests
             mixer.Expose("Music", 0);
             mixer.SetFloatAsLinear("Music", 0.5f);
             mixer.GetFloat("Music", out float decibels);
-            Assert.Equal(20 * Mathf.Log(0.5f), decibels, 4);
+            Assert.Equal(-6.0206f, decibels, 4);
             mixer.GetFloatAsLinear("Music", out float linear);
             Assert.Equal(0.5f, linear, 5);
             mixer.SetFloatAsLinear("Music", 0f);
@@ -181,6 +181,12 @@ namespace Game.Tests
             Assert.Equal("name", Cell(sheets, url, 1, 1));
             sheets.ClearCache();
             Assert.Equal("changed", Cell(sheets, url, 1, 1));
+
+            // A failed download is not cached: the sheet is fetched again once it is there.
+            string late = Path.Combine(DataDir, "late.tsv"), lateUrl = new Uri(late).AbsoluteUri;
+            Assert.Null(Cell(sheets, lateUrl, 1, 1));
+            File.WriteAllText(late, "x");
+            Assert.Equal("x", Cell(sheets, lateUrl, 1, 1));
         }
     }
 }

@@ -8,6 +8,14 @@ namespace Extensions.AI
 	public class WeightMatrix
 	{
 		private float[,] data;
+		// JsonUtility cannot store the two-dimensional array, so Serialize keeps its shape and its
+		// cells, row by row, in these fields, and Deserialize rebuilds the array from them.
+		[SerializeField]
+		private int rows;
+		[SerializeField]
+		private int columns;
+		[SerializeField]
+		private float[] cells;
 
 		/// <summary>
 		/// Shares no storage with the source matrix.
@@ -79,9 +87,11 @@ namespace Extensions.AI
 			return list.ToArray();
 		}
 
+		// One generator for all matrices: generators made in the same tick would share a time seed.
+		private static readonly global::System.Random random = new global::System.Random();
+
 		public void Randomize()
 		{
-			global::System.Random random = new global::System.Random();
 			// NextDouble is in [0, 1), so each weight lands in [-1, 1); for example, 0.25 becomes
 			// -0.5.
 			Map(() => ((float)random.NextDouble() * 2) - 1);
@@ -212,7 +222,21 @@ namespace Extensions.AI
 		/// <returns></returns>
 		public string Serialize()
 		{
+			StoreCells();
 			return JsonUtility.ToJson(this);
+		}
+
+		internal void StoreCells()
+		{
+			rows = Rows;
+			columns = Columns;
+			cells = ToArray();
+		}
+
+		internal void RestoreCells()
+		{
+			data = new float[rows, columns];
+			Map((v, i, j) => cells[i * columns + j]);
 		}
 
 		/// <summary>
@@ -222,7 +246,9 @@ namespace Extensions.AI
 		/// <returns></returns>
 		public static WeightMatrix Deserialize(string data)
 		{
-			return JsonUtility.FromJson<WeightMatrix>(data);
+			WeightMatrix matrix = JsonUtility.FromJson<WeightMatrix>(data);
+			matrix.RestoreCells();
+			return matrix;
 		}
 	}
 }
