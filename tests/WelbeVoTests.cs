@@ -286,6 +286,12 @@ namespace Game.Tests
             Engine.Run(1.1f);
             storage.LoadDone(new byte[0]);
             Assert.Equal(new[] { "save Success", "save failed: Loading already in progress", "load Fail Load timeout." }, events);
+
+            // A load answered with no bytes is still heard.
+            events.Clear();
+            storage.Load<Progress>();
+            storage.LoadDone(null);
+            Assert.Equal(new[] { "load Success " }, events);
         }
     }
 }

@@ -144,7 +144,7 @@ namespace WelbeVo
         {
             if (isLoadingInProgress)
             {
-                Debug.LogFormat("{0}: Load success. Data size: {1} bytes.", new object[] { GetType(), binaryData.Length });
+                Debug.LogFormat("{0}: Load success. Data size: {1} bytes.", new object[] { GetType(), binaryData != null ? binaryData.Length : 0 });
                 isLoadingInProgress = false;
                 object deserializedData = null;
                 // An empty file still counts as Success, but delivers null data.
