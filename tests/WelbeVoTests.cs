@@ -257,6 +257,7 @@ namespace Game.Tests
             protected override void SaveData(byte[] data) => Requests.Add("save " + ((Progress)DeserializeData(data, typeof(Progress))).score);
             protected override void SaveDataWithOwnGUI(byte[] data) => Requests.Add("save with GUI");
             public void SaveDone() => NotifySaveSuccess();
+            public void SaveFailed() => NotifySaveFail("late");
             public void LoadDone(byte[] data) => NotifyLoadSuccess(data);
         }
 
@@ -287,11 +288,14 @@ namespace Game.Tests
             storage.LoadDone(new byte[0]);
             Assert.Equal(new[] { "save Success", "save failed: Loading already in progress", "load Fail Load timeout." }, events);
 
-            // A load answered with no bytes is still heard.
+            // A load answered with no bytes is still heard; a save failure reported after its timeout is not raised again.
             events.Clear();
             storage.Load<Progress>();
             storage.LoadDone(null);
-            Assert.Equal(new[] { "load Success " }, events);
+            storage.Save(new Progress { score = 5 });
+            Engine.Run(1.1f);
+            storage.SaveFailed();
+            Assert.Equal(new[] { "load Success ", "save failed: Save timeout.", "save Fail" }, events);
         }
     }
 }

@@ -166,7 +166,10 @@ namespace WelbeVo
 
         protected void NotifySaveFail(string failMessage)
         {
-            NotifySaveResult(StorageAdapterRequestResult.Fail, failMessage);
+            if (isSavingInProgress)
+            {
+                NotifySaveResult(StorageAdapterRequestResult.Fail, failMessage);
+            }
         }
 
         protected void NotifySaveSuccess()
