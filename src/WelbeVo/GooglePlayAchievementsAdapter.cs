@@ -12,8 +12,6 @@ namespace WelbeVo
         private bool isLoggedIn;
         private bool isInitialized;
 
-        private string pendingAchievementIdentifier;
-
         public override bool HasOwnGUI
         {
             get { return true; }
@@ -102,10 +100,7 @@ namespace WelbeVo
                 // raised for them again.
                 if (isSuccess && !IsAchievementUnlocked(identifier))
                 {
-                    // Only one identifier is stored. If a second unlock starts before the first
-                    // callback arrives, both callbacks report the later identifier.
-                    pendingAchievementIdentifier = identifier;
-                    PlayGamesPlatform.Instance.UnlockAchievement(identifier, AchievementUnlockCallback);
+                    PlayGamesPlatform.Instance.UnlockAchievement(identifier, (success) => AchievementUnlockCallback(success, identifier));
                 }
             });
         }
@@ -123,11 +118,11 @@ namespace WelbeVo
             });
         }
 
-        private void AchievementUnlockCallback(bool success)
+        private void AchievementUnlockCallback(bool success, string identifier)
         {
             if(success)
             {
-                NotifyAchievementUnlock(pendingAchievementIdentifier);
+                NotifyAchievementUnlock(identifier);
             }
         }
 
