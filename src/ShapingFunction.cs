@@ -314,7 +314,7 @@ public static class ShapingFunction
 
     public static float DoubleOddPolynomialSeat(float inflectionX, float inflectionY, int power, float x)
     {
-        inflectionX = Clamp(inflectionX, 1E-5f, (float)0.99999);
+        inflectionX = Clamp(inflectionX, 1E-5f, 0.99999f);
         inflectionY = Clamp01(inflectionY);
 
         // Always odd: power 0..4 gives exponents 1, 3, 5, 7, 9. Power 1 matches DoubleCubicSeat,

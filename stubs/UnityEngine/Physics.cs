@@ -105,7 +105,7 @@ namespace UnityEngine
                 far = Math.Min(far, Math.Max(t1, t2));
                 if (near > far) return null;
             }
-            return near >= 0 ? near : (float?)null;
+            return near >= 0 ? near : null;
         }
     }
 

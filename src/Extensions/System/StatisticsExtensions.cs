@@ -84,7 +84,7 @@ namespace Extensions.System
             }
 
             // The long sum is turned into float before dividing, so {1, 2} gives 1.5 and not 1.
-            return (float)sum /(float) count;
+            return (float)sum / count;
         }
 
         public static float Mean(this IEnumerable<float> values)

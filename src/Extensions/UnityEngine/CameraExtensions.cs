@@ -29,7 +29,7 @@ namespace Extensions.UnityEngine
             Texture2D texture2D = new Texture2D(width, height, TextureFormat.ARGB32, false);
             // ReadPixels reads from RenderTexture.active, so this must run before the saved
             // texture is restored.
-            texture2D.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0);
+            texture2D.ReadPixels(new Rect(0f, 0f, width, height), 0, 0);
             texture2D.Apply();
 
             // Revert saved active RenderTexture and Camera target

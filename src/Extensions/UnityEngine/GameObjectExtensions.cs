@@ -14,7 +14,7 @@ namespace Extensions.UnityEngine
             if (!typeof(T).IsInterface)
             {
                 Debug.LogError($"{typeof(T)} is not an actual interface.");
-                return null as T;
+                return null;
             }
 
             return g.GetComponent(typeof(T)) as T;
