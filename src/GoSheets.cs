@@ -54,8 +54,7 @@ public class GoSheets : MonoBehaviour
             yield return null;
         }
 
-        string text = cachedSheet;
-        string[] lines = text.Split('\n');
+        string[] lines = cachedSheet.Split('\n');
         int startIndex = 0;
         int index = 0;
         int lastStart = 0;

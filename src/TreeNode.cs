@@ -168,8 +168,7 @@ public class TreeNode<T> : IEnumerable<TreeNode<T>>
     {
         // Each enumeration flattens the tree anew, so it walks a snapshot taken when enumeration
         // starts.
-        IList<TreeNode<T>> treeList = this.ConvertToList();
-        return treeList.GetEnumerator();
+        return this.ConvertToList().GetEnumerator();
     }
 }
 
@@ -321,8 +320,7 @@ public class TreeNodeList<T>
                 }
                 else
                 {
-                    TreeNode<T> newCurrent = current.AddChild(nodeList[i].Item);
-                    current = newCurrent;
+                    current = current.AddChild(nodeList[i].Item);
                 }
             }
 

@@ -185,8 +185,7 @@ namespace WelbeVo
             // XOR is its own inverse, so the same Encrypter call both scrambles and unscrambles.
             Encrypter(binaryData);
             var json = Encoding.UTF8.GetString(binaryData);
-            var data = JsonUtility.FromJson(json, dataType);
-            return data;
+            return JsonUtility.FromJson(json, dataType);
         }
 
         protected static byte[] SerializeData(object data)

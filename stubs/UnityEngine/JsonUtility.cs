@@ -26,8 +26,7 @@ namespace UnityEngine
         {
             if (string.IsNullOrEmpty(json)) return null;
             int i = 0;
-            object node = new Parser(json).ParseValue(ref i);
-            var fields = node as Dictionary<string, object>;
+            var fields = new Parser(json).ParseValue(ref i) as Dictionary<string, object>;
             if (fields == null) throw new ArgumentException("JSON parse error: the top level is not an object.");
             return Populate(New(type), fields);
         }

@@ -154,8 +154,7 @@ namespace Extensions.AI
 		{
 			// This replaces the array, so the shape can change. On a mismatch it throws before
 			// this matrix is touched.
-			WeightMatrix matrix = WeightMatrix.Multiply(this, weightMatrix);
-			this.data = matrix.data;
+			this.data = WeightMatrix.Multiply(this, weightMatrix).data;
 		}
 
 		public void Multiply(float value)

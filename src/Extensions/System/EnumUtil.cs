@@ -7,9 +7,7 @@ namespace Extensions.System
     {
         public static void ForEach<T>(Action<T> action) where T : struct, IComparable, IFormattable, IConvertible
         {
-            var values = Values<T>();
-
-            foreach (var value in values)
+            foreach (var value in Values<T>())
             {
                 action.Invoke(value);
             }
