@@ -97,13 +97,13 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             int segundos1 = (int)((tiempoJugador) % 60.0f);
             int segundos2 = (int)((tiempoCPU) % 60.0f);
             int segundos3 = (int)((tiempoCPU2) % 60.0f);
-            int milisegundos1 = (int)((tiempoJugador * 100) % 100);
-            int milisegundos2 = (int)((tiempoCPU * 100) % 100);
-            int milisegundos3 = (int)((tiempoCPU2 * 100) % 100);
+            int centesimas1 = (int)((tiempoJugador * 100) % 100);
+            int centesimas2 = (int)((tiempoCPU * 100) % 100);
+            int centesimas3 = (int)((tiempoCPU2 * 100) % 100);
 
-            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, milisegundos1);
-            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, milisegundos2);
-            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, milisegundos3);
+            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, centesimas1);
+            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, centesimas2);
+            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, centesimas3);
             tiempoArriba.text = progressTiempo1;
             tiempoAbajo.text = progressTiempo2;
             tiempoAbajoDelTodo.text = progressTiempo3;
@@ -132,13 +132,13 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             int segundos1 = (int)((tiempoJugador) % 60.0f);
             int segundos2 = (int)((tiempoCPU) % 60.0f);
             int segundos3 = (int)((tiempoCPU2) % 60.0f);
-            int milisegundos1 = (int)((tiempoJugador * 100) % 100);
-            int milisegundos2 = (int)((tiempoCPU * 100) % 100);
-            int milisegundos3 = (int)((tiempoCPU2 * 100) % 100);
+            int centesimas1 = (int)((tiempoJugador * 100) % 100);
+            int centesimas2 = (int)((tiempoCPU * 100) % 100);
+            int centesimas3 = (int)((tiempoCPU2 * 100) % 100);
 
-            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, milisegundos1);
-            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, milisegundos2);
-            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, milisegundos3);
+            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, centesimas1);
+            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, centesimas2);
+            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, centesimas3);
             tiempoArriba.text = progressTiempo1;
             tiempoAbajo.text = progressTiempo3;
             tiempoAbajoDelTodo.text = progressTiempo2;
@@ -166,13 +166,13 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             int segundos1 = (int)((tiempoJugador) % 60.0f);
             int segundos2 = (int)((tiempoCPU) % 60.0f);
             int segundos3 = (int)((tiempoCPU2) % 60.0f);
-            int milisegundos1 = (int)((tiempoJugador * 100) % 100);
-            int milisegundos2 = (int)((tiempoCPU * 100) % 100);
-            int milisegundos3 = (int)((tiempoCPU2 * 100) % 100);
+            int centesimas1 = (int)((tiempoJugador * 100) % 100);
+            int centesimas2 = (int)((tiempoCPU * 100) % 100);
+            int centesimas3 = (int)((tiempoCPU2 * 100) % 100);
 
-            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, milisegundos1);
-            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, milisegundos2);
-            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, milisegundos3);
+            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, centesimas1);
+            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, centesimas2);
+            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, centesimas3);
             tiempoArriba.text = progressTiempo3;
             tiempoAbajo.text = progressTiempo1;
             tiempoAbajoDelTodo.text = progressTiempo2;
@@ -199,13 +199,13 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             int segundos1 = (int)((tiempoJugador) % 60.0f);
             int segundos2 = (int)((tiempoCPU) % 60.0f);
             int segundos3 = (int)((tiempoCPU2) % 60.0f);
-            int milisegundos1 = (int)((tiempoJugador * 100) % 100);
-            int milisegundos2 = (int)((tiempoCPU * 100) % 100);
-            int milisegundos3 = (int)((tiempoCPU2 * 100) % 100);
+            int centesimas1 = (int)((tiempoJugador * 100) % 100);
+            int centesimas2 = (int)((tiempoCPU * 100) % 100);
+            int centesimas3 = (int)((tiempoCPU2 * 100) % 100);
 
-            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, milisegundos1);
-            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, milisegundos2);
-            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, milisegundos3);
+            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, centesimas1);
+            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, centesimas2);
+            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, centesimas3);
             tiempoArriba.text = progressTiempo2;
             tiempoAbajo.text = progressTiempo1;
             tiempoAbajoDelTodo.text = progressTiempo3;
@@ -232,13 +232,13 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             int segundos1 = (int)((tiempoJugador) % 60.0f);
             int segundos2 = (int)((tiempoCPU) % 60.0f);
             int segundos3 = (int)((tiempoCPU2) % 60.0f);
-            int milisegundos1 = (int)((tiempoJugador * 100) % 100);
-            int milisegundos2 = (int)((tiempoCPU * 100) % 100);
-            int milisegundos3 = (int)((tiempoCPU2 * 100) % 100);
+            int centesimas1 = (int)((tiempoJugador * 100) % 100);
+            int centesimas2 = (int)((tiempoCPU * 100) % 100);
+            int centesimas3 = (int)((tiempoCPU2 * 100) % 100);
 
-            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, milisegundos1);
-            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, milisegundos2);
-            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, milisegundos3);
+            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, centesimas1);
+            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, centesimas2);
+            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, centesimas3);
             tiempoArriba.text = progressTiempo2;
             tiempoAbajo.text = progressTiempo3;
             tiempoAbajoDelTodo.text = progressTiempo1;
@@ -265,13 +265,13 @@ public class MenuFinishScriptNivel4 : MonoBehaviour
             int segundos1 = (int)((tiempoJugador) % 60.0f);
             int segundos2 = (int)((tiempoCPU) % 60.0f);
             int segundos3 = (int)((tiempoCPU2) % 60.0f);
-            int milisegundos1 = (int)((tiempoJugador * 100) % 100);
-            int milisegundos2 = (int)((tiempoCPU * 100) % 100);
-            int milisegundos3 = (int)((tiempoCPU2 * 100) % 100);
+            int centesimas1 = (int)((tiempoJugador * 100) % 100);
+            int centesimas2 = (int)((tiempoCPU * 100) % 100);
+            int centesimas3 = (int)((tiempoCPU2 * 100) % 100);
 
-            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, milisegundos1);
-            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, milisegundos2);
-            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, milisegundos3);
+            string progressTiempo1 = string.Format("{0:00}:{1:00}:{2:00}", minutos1, segundos1, centesimas1);
+            string progressTiempo2 = string.Format("{0:00}:{1:00}:{2:00}", minutos2, segundos2, centesimas2);
+            string progressTiempo3 = string.Format("{0:00}:{1:00}:{2:00}", minutos3, segundos3, centesimas3);
             tiempoArriba.text = progressTiempo3;
             tiempoAbajo.text = progressTiempo2;
             tiempoAbajoDelTodo.text = progressTiempo1;

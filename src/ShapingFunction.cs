@@ -319,10 +319,10 @@ public static class ShapingFunction
 
         // Always odd: power 0..4 gives exponents 1, 3, 5, 7, 9. Power 1 matches DoubleCubicSeat,
         // and power 0 gives two straight segments.
-        float powerCopy = 2*power + 1;
+        float exponent = 2*power + 1;
 
-        return x <= inflectionX ? inflectionY - inflectionY * Pow(1 - x/inflectionX, powerCopy) :
-            inflectionY + (1 - inflectionY) * Pow((x - inflectionX) / (1 - inflectionX), powerCopy);
+        return x <= inflectionX ? inflectionY - inflectionY * Pow(1 - x/inflectionX, exponent) :
+            inflectionY + (1 - inflectionY) * Pow((x - inflectionX) / (1 - inflectionX), exponent);
     }
 
     public static float DoubleOddPolynomialSeat(Vector2 inflectionPosition, int power, float x)

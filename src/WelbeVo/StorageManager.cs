@@ -134,19 +134,19 @@ namespace WelbeVo
         /// <summary>
         /// The first argument tells listeners which adapter produced the result.
         /// </summary>
-        private void OnStorageAdapterLoaded(IStorageAdapter i, StorageAdapterRequestResult r, object o)
+        private void OnStorageAdapterLoaded(IStorageAdapter adapter, StorageAdapterRequestResult result, object data)
         {
             if (OnLoad != null)
             {
-                OnLoad(i, r, o);
+                OnLoad(adapter, result, data);
             }
         }
 
-        private void OnStorageAdapterSaved(IStorageAdapter i, StorageAdapterRequestResult r, object o)
+        private void OnStorageAdapterSaved(IStorageAdapter adapter, StorageAdapterRequestResult result, object data)
         {
             if (OnSave != null)
             {
-                OnSave(i, r, o);
+                OnSave(adapter, result, data);
             }
         }
     }

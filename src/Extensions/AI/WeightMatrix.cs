@@ -210,9 +210,9 @@ namespace Extensions.AI
 		/// There is no shape check. A smaller argument throws IndexOutOfRangeException; only the
 		/// matching top-left part of a larger one is read.
 		/// </summary>
-		public void Add(WeightMatrix bias_h)
+		public void Add(WeightMatrix weightMatrix)
 		{
-			Map((v, i, j) => v + bias_h.data[i, j]);
+			Map((v, i, j) => v + weightMatrix.data[i, j]);
 		}
 
 		/// <summary>

@@ -34,9 +34,9 @@ namespace Extensions.UnityEngine
 		/// </summary>
 		public static void OffsetHorizontal( this ScrollRect scrollRect, float offset )
 		{
-			var viewWidth         = scrollRect.content.sizeDelta.x;
+			var contentWidth      = scrollRect.content.sizeDelta.x;
 			var scrollRectWidth   = scrollRect.GetComponent<RectTransform>().rect.width;
-			var clampedPosition   = Mathf.Clamp( scrollRect.content.anchoredPosition.x - offset, -Mathf.Clamp( viewWidth - scrollRectWidth, 0, 1000000 ), 0 );
+			var clampedPosition   = Mathf.Clamp( scrollRect.content.anchoredPosition.x - offset, -Mathf.Clamp( contentWidth - scrollRectWidth, 0, 1000000 ), 0 );
 			scrollRect.content.anchoredPosition = new Vector2( clampedPosition, scrollRect.content.anchoredPosition.y );
 		}
 
