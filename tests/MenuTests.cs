@@ -183,7 +183,7 @@ namespace Game.Tests
             Assert.Contains("VersionText: v. 1.0", Play("show"));
             Play("click WatchVideoButton", "wait 1");
             // 250 degrees a second, for the frame after the click and one second.
-            Assert.Equal(250f * 61 / 60, GameObject.Find("LoadingIcon").transform.eulerAngles.z, 1);
+            Assert.Equal(250f * 61 * Engine.FrameTime, GameObject.Find("LoadingIcon").transform.eulerAngles.z, 1);
 
             Play("click BackFromVideo", "click ShopButton");
             Assert.True(Active("Music"));
